@@ -1,0 +1,27 @@
+using UnityEngine;
+
+/// <summary>
+/// Hitbox for normal attacks. The parent must hold BossBuffaloController and Entity. Damage is
+/// fixed once in Start.
+/// </summary>
+public class BossBuffaloAttack : MonoBehaviour
+{
+    //buffalo data
+    float damage;
+
+    void Start()
+    {
+
+        damage = transform.parent.GetComponent<BossBuffaloController>().data.dmgBase * (transform.parent.GetComponent<Entity>().scaleDamage);
+
+    }
+    private void OnTriggerEnter(Collider col)
+    {
+        if (col.gameObject.tag == "Player")
+        {
+            PlayerManager p = col.GetComponent<PlayerManager>();
+
+            p.DamagedByAttackBoss(damage);
+        }
+    }
+}

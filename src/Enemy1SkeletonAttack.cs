@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Melee hitbox whose damage is scaled by its parent entity.
+/// </summary>
+public class Enemy1SkeletonAttack : EnemySkeletonAttack
+{
+    void Start()
+    {
+        EnemySkeletonController control = transform.parent.GetComponent<EnemySkeletonController>();
+        damage = control.data.damage * transform.parent.GetComponent<Entity>().scaleDamage;
+    }
+
+    protected override void AttackPlayer(PlayerManager player)
+    {
+        player.DamagedByAttack(damage);
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses the shared skeleton behaviour.
+/// </summary>
+public class Enemy2SkeletonController : EnemySkeletonController
+{
+}

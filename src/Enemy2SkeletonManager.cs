@@ -1,0 +1,6 @@
+/// <summary>
+/// Shared health and armour handling.
+/// </summary>
+public class Enemy2SkeletonManager : EnemySkeletonManager
+{
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Shared health and armour handling.
+/// </summary>
+public class Enemy3SkeletonManager : EnemySkeletonManager
+{
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses the shared skeleton health and damage handling unchanged.
+/// </summary>
+public class MaokaiMManager : EnemySkeletonManager
+{
+}

@@ -1,0 +1,48 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+[System.Serializable]
+public class Wave
+{
+    public bool expand;
+    public float minPosCam;
+    public float maxPosCam;
+    /// <summary>
+    /// Each wave holds its spawn groups, and the list starts with room for one.
+    /// </summary>
+    public List<MiniWave> miniWaves = new List<MiniWave>(1) ; 
+}
+
+[System.Serializable]
+public class MiniWave
+{
+    public bool expand;
+    public int idEnemy;
+    public int countEnemy;
+    public float timeDelaySpawn;
+    public float timeRateSpawn;
+    public float scaleHP;
+    public float scaleDamage;
+    public float scaleArmor;
+    public float scaleCoin;
+    public float scaleSoul;
+    public float scaleSpeed;
+}
+
+
+/// <summary>
+/// The last WaveManager to wake or call SetInstance becomes the shared instance.
+/// </summary>
+public class WaveManager : MonoBehaviour
+{
+    public static WaveManager instance;
+    public List<Wave> listWave = new List<Wave>();
+
+    void Awake()
+    {
+        instance = this;
+    }
+    public void SetInstance(){
+        instance = this;
+    }
+}
