@@ -29,7 +29,7 @@ public class BossBuffaloManager : MonoBehaviour, IEnemyDamagedByAttack, IEnemyDa
         maxHealth = controller.data.health * entity.scaleHP;
         curHealth = maxHealth;
 
-        armor = controller.data.armor * entity.scaleHP;
+        armor = controller.data.armor * entity.scaleArmor;
     }
 
     #region IEnemyDamagedByAttack implementation

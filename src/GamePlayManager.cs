@@ -44,6 +44,12 @@ public class GamePlayManager : MonoBehaviour
     [SerializeField]
     private GameObject soulPref;
 
+    /// <summary>
+    /// Item pickups indexed by ItemDrop.id.
+    /// </summary>
+    [SerializeField]
+    private GameObject[] itemPref;
+
     //Stat Game
     private int curWaveIndex;
 
@@ -306,6 +312,7 @@ public class GamePlayManager : MonoBehaviour
             {
                 if (ran >= start && ran <= dropRateItems[i])
                 {
+                    Instantiate(itemPref[map.itemDrops[i].id], dropPos, Quaternion.identity);
                     break;
                 }
                 start = dropRateItems[i];

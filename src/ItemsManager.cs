@@ -266,21 +266,21 @@ public class ItemsManager : MonoBehaviour
     public void UpgradeArmor(BaseItem armor)
     {
         armor.level++;
-        armor.damage += armor.valueUpgrade;
+        armor.armor += armor.valueUpgrade;
         armor.UpgradeOption();
     }
 
     public void UpgradeRing(BaseItem ring)
     {
         ring.level++;
-        ring.damage += ring.valueUpgrade;
+        ring.perRateCrit += ring.valueUpgrade;
         ring.UpgradeOption();
     }
 
     public void UpgradePendant(BaseItem pendant)
     {
         pendant.level++;
-        pendant.damage += pendant.valueUpgrade;
+        pendant.perIncHealth += pendant.valueUpgrade;
         pendant.UpgradeOption();
     }
 

@@ -12,6 +12,10 @@ public class SelectMapPanel : MonoBehaviour
     GameObject arrowNext;
     [SerializeField]
     GameObject[] listPanel;
+    [SerializeField]
+    GameObject[] listMapPrefab;
+    [SerializeField]
+    LoadingScene loading;
 
     int curIndexPanel, countPanel;
 
@@ -54,6 +58,21 @@ public class SelectMapPanel : MonoBehaviour
 
             return;
         }
+    }
+
+    /// <summary>
+    /// Called by each map button. A locked map (state 2) does not start.
+    /// </summary>
+    public void ClickMap(int index)
+    {
+        if (GamePlayManager.listMaps.listMaps[index].state == 2)
+        {
+            return;
+        }
+
+        GamePlayManager.curIndexMap = index;
+        GamePlayManager.curMap = listMapPrefab[index];
+        loading.LoadScene();
     }
 
     /// <summary>

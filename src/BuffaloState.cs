@@ -1,0 +1,13 @@
+public enum BuffaloState
+{
+    Idle,
+    Move,
+    Attack,
+    StartDash,
+    Dashing,
+    EndDash,
+    Throw,
+    Skill,
+    Stun,
+    Death
+}

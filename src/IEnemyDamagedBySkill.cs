@@ -1,0 +1,4 @@
+public interface IEnemyDamagedBySkill
+{
+    void DamagedBySkill(float damage, bool isSkill2);
+}
