@@ -318,11 +318,11 @@ public class PlayerController : MonoBehaviour
 
     #region Reactions
     /// <summary>
-    /// A short stagger; dash and skills are not interrupted.
+    /// A short stagger; attacks, dash and skills are not interrupted.
     /// </summary>
     public void SetStateHurt()
     {
-        if (state.In(PlayerState.Idle, PlayerState.Move, PlayerState.Attack))
+        if (state.In(PlayerState.Idle, PlayerState.Move))
         {
             state = PlayerState.Hurt;
             isAttackDone = true;

@@ -8,7 +8,7 @@ public static class Prefabs
 {
     public static readonly Player player = Asset<Player>("Player", p =>
     {
-        p.dmgBase = 20; p.health = 200; p.armor = 5; p.baseExp = 10;
+        p.dmgBase = 20; p.health = 300; p.armor = 10; p.baseExp = 10;
         p.speedMove = 5; p.speedDash = 15;
         p.timeResetCombo = 0.5f; p.timeMissionCombo = 1.5f; p.timeResetKnockDown = 1f;
         p.timeCoolDownDash = 2; p.timeCoolDownSkill1 = 5; p.timeCoolDownSkill2 = 6; p.timeCoolDownSkill3 = 8;
@@ -37,35 +37,35 @@ public static class Prefabs
         Asset<EnemySkeleton>(name, e =>
         {
             e.health = health; e.armor = armor; e.damage = damage; e.moveSpeed = speed; e.attackRange = range;
-            e.minTimeAttackPending = 0.5f; e.maxTimeAttackPending = 1.2f;
+            e.minTimeAttackPending = 1; e.maxTimeAttackPending = 2;
             e.forceKnockDown = new Vector3(3, 6, 0);
             e.coinReward = coin; e.soulReward = soul;
             more?.Invoke(e);
         });
 
-    public static readonly EnemySkeleton enemy1 = Enemy("Skeleton", 60, 10, 10, 2, 1.5f, 7, 2);
-    public static readonly EnemySkeleton enemy2 = Enemy("Skeleton Warrior", 80, 15, 12, 2.2f, 1.5f, 9, 2);
-    public static readonly EnemySkeleton enemy3 = Enemy("Skeleton Brute", 100, 15, 12, 1.8f, 1.6f, 12, 3);
-    public static readonly EnemySkeleton enemy4 = Enemy("Skeleton Shield", 90, 25, 10, 1.8f, 1.5f, 12, 3);
-    public static readonly EnemySkeleton enemy5 = Enemy("Skeleton Caster", 50, 5, 12, 2, 8, 10, 3, e =>
+    public static readonly EnemySkeleton enemy1 = Enemy("Skeleton", 60, 10, 6, 2, 1.5f, 7, 2);
+    public static readonly EnemySkeleton enemy2 = Enemy("Skeleton Warrior", 80, 15, 8, 2.2f, 1.5f, 9, 2);
+    public static readonly EnemySkeleton enemy3 = Enemy("Skeleton Brute", 100, 15, 8, 1.8f, 1.6f, 12, 3);
+    public static readonly EnemySkeleton enemy4 = Enemy("Skeleton Shield", 90, 25, 6, 1.8f, 1.5f, 12, 3);
+    public static readonly EnemySkeleton enemy5 = Enemy("Skeleton Caster", 50, 5, 8, 2, 8, 10, 3, e =>
     {
         e.speedMagic = 6; e.distanceMoveBack = 3; e.distanceStopMoveBack = 7;
     });
-    public static readonly EnemySkeleton enemy6 = Enemy("Skeleton Archer", 50, 5, 10, 2, 9, 10, 3, e =>
+    public static readonly EnemySkeleton enemy6 = Enemy("Skeleton Archer", 50, 5, 6, 2, 9, 10, 3, e =>
     {
         e.forceArrow = new Vector3(6, 5, 0); e.distanceMoveBack = 3; e.distanceStopMoveBack = 7;
     });
-    public static readonly EnemySkeleton spiderM = Enemy("Spider Mother", 150, 10, 12, 1.5f, 1.8f, 20, 5, e =>
+    public static readonly EnemySkeleton spiderM = Enemy("Spider Mother", 150, 10, 10, 1.5f, 1.8f, 20, 5, e =>
     {
         e.silkRange = 6; e.silkSpeed = 8; e.timeBindingPlayer = 1.5f; e.timeBorn = 8;
         e.minSpiderChild = 2; e.maxSpiderChild = 3; e.forceBorn = new Vector3(-3, 4, 0);
     });
-    public static readonly EnemySkeleton spiderC = Enemy("Spider Child", 20, 0, 5, 3, 1.2f, 2, 1);
-    public static readonly EnemySkeleton maokaiM = Enemy("Maokai", 160, 15, 14, 1.5f, 2, 20, 5, e =>
+    public static readonly EnemySkeleton spiderC = Enemy("Spider Child", 20, 0, 4, 3, 1.2f, 2, 1);
+    public static readonly EnemySkeleton maokaiM = Enemy("Maokai", 160, 15, 10, 1.5f, 2, 20, 5, e =>
     {
         e.timeThrow = 6; e.forceThrow = new Vector3(-4, 6, 0);
     });
-    public static readonly EnemySkeleton maokaiC = Enemy("Maokai Child", 20, 0, 15, 4, 1, 0, 0, e => e.forceJump = 5);
+    public static readonly EnemySkeleton maokaiC = Enemy("Maokai Child", 20, 0, 12, 4, 1, 0, 0, e => e.forceJump = 5);
 
     static OptionConfig Options(string name) => Asset<OptionConfig>(name, o =>
     {
@@ -193,7 +193,9 @@ public static class Prefabs
         var all = new List<(string, AnimationClip)> { ("Attack", Swing()), ("Behit", behit), ("KnockDown", Loop()), ("KnockUp", knockUp), ("Death", Clip(2)) };
         all.AddRange(states);
         Anim(go, all.ToArray());
-        go.Add<TController>().Set("data", data).Set("fillPhaseColor", Color.white);
+        TController c = go.Add<TController>();
+        c.Set("data", data).Set("fillPhaseColor", Color.white);
+        if (c is Enemy4SkeletonController) c.Set("m_AudioSource", Speaker(go));
         go.Add<TManager>();
         return go;
     }
@@ -344,10 +346,10 @@ public static class Prefabs
     {
         Map("Map1", new[] { enemy1Prefab, enemy2Prefab, enemy3Prefab, enemy4Prefab, enemy5Prefab, enemy6Prefab },
             new[] { Area(0, Mini(0, 3), Mini(1, 2, 2)), Area(30, Mini(2, 2), Mini(3, 2, 1)), Area(60, Mini(4, 2), Mini(5, 2, 1)) },
-            (1, 0), (0, 50), (2, 10)),
+            (1, 1), (0, 50), (2, 10)),
         Map("Map2", new[] { spiderMPrefab, spiderCPrefab, maokaiMPrefab, maokaiCPrefab, buffaloPrefab },
             new[] { Area(0, Mini(0, 1), Mini(2, 1, 1)), Area(30, Mini(4, 1, 0, 0.5f)) },
-            (1, 0), (3, 2), (5, 300)),
+            (1, 2), (3, 2), (5, 300)),
     };
     #endregion
 }

@@ -140,7 +140,7 @@ public static class Scenes
         GameObject ui = Obj("GameUI", canvas, ui: true);
         Transform u = ui.transform;
         GameObject combo = Obj("Combo", u, ui: true, active: false);
-        string[,] missionText = { { "Keep ", "% health" }, { "Clear the map", "" }, { "Reach a ", " hit combo" }, { "Dash ", " times" }, { "Use skills ", " times" }, { "Finish within ", " seconds" } };
+        string[,] missionText = { { "Keep ", "% health" }, { "Clear map ", "" }, { "Reach a ", " hit combo" }, { "Dash ", " times" }, { "Use skills ", " times" }, { "Finish within ", " seconds" } };
         var missions = new Mission[6];
         for (int i = 0; i < 6; i++)
         {
@@ -153,7 +153,7 @@ public static class Scenes
         Anim(wing, ("Intro1", Clip(1)), ("Intro2", Clip(1)), ("Intro3", Clip(1)));
 
         ui.Add<UIGamePlayManager>().Set("wingWin", wing).Set("txtTime", Label("Time", u)).Set("canvas", canvas).Set("floatingText", Prefabs.floatingText)
-            .Set("comboAttack", combo).Set("txtCombo", Label("ComboText", combo.transform)).Set("arrow", Obj("Arrow", u, ui: true)).Set("missions", missions)
+            .Set("comboAttack", combo).Set("txtCombo", Label("ComboText", combo.transform)).Set("arrow", Label("Arrow", u, "GO >").gameObject).Set("missions", missions)
             .Set("endGamePanel", end).Set("txtMissionsEnd", Lines("Mission", end.transform)).Set("doneMarks", Marks("Done", end.transform))
             .Set("txtCoinEnd", Label("EndCoin", end.transform)).Set("txtSoulEnd", Label("EndSoul", end.transform))
             .Set("failedGamePanel", failed).Set("txtMissionsFailed", Lines("FailedMission", failed.transform)).Set("failedMarks", Marks("Failed", failed.transform))

@@ -71,6 +71,7 @@ namespace UnityEngine
     public static class Physics
     {
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+        const float friction = 0.6f;
         static readonly HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
 
         internal static void Forget(Collider c) => contacts.RemoveWhere(p => p.Item1 == c || p.Item2 == c);
@@ -99,7 +100,9 @@ namespace UnityEngine
                     if (own.worldCenter.y > ground.worldCenter.y && rb.velocity.y <= 0)
                     {
                         rb.position += new Vector3(0, top - bottom, 0);
-                        rb.velocity = new Vector3(rb.velocity.x, 0, rb.velocity.z);
+                        // Friction of a body resting on the ground, as Unity's default material gives.
+                        float vx = Mathf.MoveTowards(rb.velocity.x, 0, friction * -gravity.y * dt);
+                        rb.velocity = new Vector3(vx, 0, rb.velocity.z);
                     }
                 }
             }
