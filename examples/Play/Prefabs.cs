@@ -63,9 +63,9 @@ public static class Prefabs
     public static readonly EnemySkeleton spiderC = Enemy("Spider Child", 20, 0, 4, 3, 1.2f, 2, 1);
     public static readonly EnemySkeleton maokaiM = Enemy("Maokai", 160, 15, 10, 1.5f, 2, 20, 5, e =>
     {
-        e.timeThrow = 6; e.forceThrow = new Vector3(-4, 6, 0);
+        e.timeThrow = 10; e.forceThrow = new Vector3(-4, 6, 0);
     });
-    public static readonly EnemySkeleton maokaiC = Enemy("Maokai Child", 20, 0, 12, 4, 1, 0, 0, e => e.forceJump = 5);
+    public static readonly EnemySkeleton maokaiC = Enemy("Maokai Child", 20, 0, 12, 5, 1, 0, 0, e => e.forceJump = 5);
 
     static OptionConfig Options(string name) => Asset<OptionConfig>(name, o =>
     {

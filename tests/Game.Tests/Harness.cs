@@ -49,3 +49,10 @@ public static class Harness
 
     public static T Find<T>(string name) => Engine.Find(name).GetComponent<T>();
 }
+
+public static class Spawner
+{
+    /// <summary>An enemy placed on the ground at x, as the pools place them.</summary>
+    public static GameObject Spawn(GameObject prefab, float x) =>
+        Object.Instantiate(prefab, new Vector3(x, 0, 0), Quaternion.identity);
+}
