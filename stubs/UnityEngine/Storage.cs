@@ -80,6 +80,7 @@ namespace UnityEngine
         {
             if (node == null) return null;
             if (type == typeof(string)) return node.GetValue<string>();
+            if (type == typeof(bool)) return node.GetValue<bool>();
             if (type.IsEnum) return Enum.ToObject(type, node.GetValue<int>());
             if (type.IsPrimitive) return Convert.ChangeType(node.GetValue<double>(), type);
             if (node is JsonArray array)

@@ -29,16 +29,18 @@ public static class Harness
     }
 
     /// <summary>A first play from the menu into the given map.</summary>
-    public static void StartMap(int index)
+    public static void StartMap(int index, System.Action beforeMap = null)
     {
         PlayerPrefs.DeleteAll();
         Load("MainMenu");
         if (index > 0) GamePlayManager.listMaps.listMaps[index].state = 1;
         Run("click MainMenu ClickPlayAdventure");
         Wait(1.1f);
+        beforeMap?.Invoke();
         Run("click SelectMap ClickMap " + index);
         Wait(1.5f);
         Assert.Equal("GamePlay", SceneManager.current);
+        Assert.Empty(Engine.errors);
     }
 
     public static void Wait(float seconds) => Program.Wait(seconds);
