@@ -22,6 +22,7 @@ public static class Harness
         Time.fixedDeltaTime = 0.02f;
         Input.horizontal = 0;
         Engine.errors.Clear();
+        Random.InitState(1);
         AudioSource.played.Clear();
         GamePlayManager.isNextGame = false;
         GamePlayManager.curPanelSelectMap = 0;
