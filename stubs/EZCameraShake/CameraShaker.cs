@@ -32,11 +32,14 @@ namespace EZCameraShake
             if (time <= 0f) fade = target;
         }
 
-        internal bool Done => DeleteOnInactive && IsFadedOut;
+        /// <summary>Set when a fade-out ends; a shake that starts faded out is kept.</summary>
+        internal bool Done { get; private set; }
 
         internal Vector3 UpdateShake(float dt)
         {
+            float before = fade;
             fade = Mathf.MoveTowards(fade, fadeTarget, fadeSpeed * dt);
+            Done = DeleteOnInactive && before > 0f && IsFadedOut;
             tick += dt * Roughness;
             float amount = Magnitude * fade * ScaleMagnitude;
             return new Vector3(Noise(tick) * amount, Noise(tick + 100f) * amount, 0);
