@@ -164,84 +164,60 @@ public static class Prefabs
     static readonly AnimationClip behit = Clip(0.4f, Call(0.4f, "OutAnimToMoveState"));
     static readonly AnimationClip knockUp = Clip(0.6f, Call(0.6f, "OutAnimToMoveState"));
 
-    /// <summary>An enemy body with its hitbox child (closed) in front of it.</summary>
-    static GameObject Body(string name, int id, float w, float h, bool facesRight, out Transform hitbox, bool melee = true)
+    static AnimationClip Swing(float length = 0.8f) =>
+        Clip(length, Open(0.3f, "Hitbox"), Open(0.45f, "Hitbox", false), Call(length, "OutAttack"));
+
+    /// <summary>
+    /// A skeleton, spider or Maokai: a body, its melee hitbox (closed) in front when it has one, its
+    /// clips, controller and manager; wire sets what only its kind has.
+    /// </summary>
+    static GameObject Enemy<TController, TManager>(string name, int id, EnemySkeleton data, float w, float h, bool facesRight, System.Type attack,
+        System.Action<TController, Transform> wire, params (string, AnimationClip)[] states)
+        where TController : EnemySkeletonController where TManager : Component
     {
         GameObject go = Obj(name, tag: "Enemy", isPrefab: true);
         go.Add<Entity>().id = id;
         Box(go, w, h, body: true);
         go.Add<MeshRenderer>();
-        hitbox = null;
-        if (!melee) return go;
-        hitbox = Obj("Hitbox", go.transform, (facesRight ? 1 : -1) * (w / 2 + 0.5f), h / 2, active: false).transform;
-        Box(hitbox.gameObject, 1.5f, h, trigger: true, cy: 0);
-        return go;
-    }
-
-    static AnimationClip Swing(float length = 0.8f, params AnimationEvent[] more)
-    {
-        AnimationClip c = Clip(length, Open(0.3f, "Hitbox"), Open(0.45f, "Hitbox", false), Call(length, "OutAttack"));
-        c.events.AddRange(more);
-        return c;
-    }
-
-    static GameObject Skeleton<TController, TManager, TAttack>(string name, int id, EnemySkeleton data, params (string, AnimationClip)[] states)
-        where TController : EnemySkeletonController where TManager : Component where TAttack : Component
-    {
-        GameObject go = Body(name, id, 1, 2, false, out Transform hitbox);
-        hitbox.gameObject.Add<TAttack>();
-        var all = new List<(string, AnimationClip)> { ("Attack", Swing()), ("Behit", behit), ("KnockDown", Loop()), ("KnockUp", knockUp), ("Death", Clip(2)) };
+        var all = new List<(string, AnimationClip)> { ("Behit", behit), ("KnockDown", Loop()), ("KnockUp", knockUp), ("Death", Clip(2)) };
+        if (attack != null)
+        {
+            GameObject hitbox = Obj("Hitbox", go.transform, (facesRight ? 1 : -1) * (w / 2 + 0.5f), h / 2, active: false);
+            Box(hitbox, 1.5f, h, trigger: true, cy: 0);
+            hitbox.AddComponent(attack);
+            all.Add(("Attack", Swing()));
+        }
         all.AddRange(states);
         Anim(go, all.ToArray());
         TController c = go.Add<TController>();
         c.Set("data", data).Set("fillPhaseColor", Color.white);
-        if (c is Enemy4SkeletonController) c.Set("m_AudioSource", Speaker(go));
+        wire?.Invoke(c, go.transform);
         go.Add<TManager>();
         return go;
     }
 
-    public static readonly GameObject enemy1Prefab = Skeleton<Enemy1SkeletonController, Enemy1SkeletonManager, Enemy1SkeletonAttack>("Enemy1", 0, enemy1);
-    public static readonly GameObject enemy2Prefab = Skeleton<Enemy2SkeletonController, Enemy2SkeletonManager, Enemy2SkeletonAttack>("Enemy2", 1, enemy2);
-    public static readonly GameObject enemy3Prefab = Skeleton<Enemy3SkeletonController, Enemy3SkeletonManager, Enemy3SkeletonAttack>("Enemy3", 2, enemy3,
+    public static readonly GameObject enemy1Prefab = Enemy<Enemy1SkeletonController, Enemy1SkeletonManager>("Enemy1", 0, enemy1, 1, 2, false, typeof(Enemy1SkeletonAttack), null);
+    public static readonly GameObject enemy2Prefab = Enemy<Enemy2SkeletonController, Enemy2SkeletonManager>("Enemy2", 1, enemy2, 1, 2, false, typeof(Enemy2SkeletonAttack), null);
+    public static readonly GameObject enemy3Prefab = Enemy<Enemy3SkeletonController, Enemy3SkeletonManager>("Enemy3", 2, enemy3, 1, 2, false, typeof(Enemy3SkeletonAttack), null,
         ("Attack1", Swing()), ("Attack2", Swing(1.2f)));
-    public static readonly GameObject enemy4Prefab = Skeleton<Enemy4SkeletonController, Enemy4SkeletonManager, Enemy4SkeletonAttack>("Enemy4", 3, enemy4,
+    public static readonly GameObject enemy4Prefab = Enemy<Enemy4SkeletonController, Enemy4SkeletonManager>("Enemy4", 3, enemy4, 1, 2, false, typeof(Enemy4SkeletonAttack),
+        (c, t) => c.Set("m_AudioSource", Speaker(t.gameObject)),
         ("Defend", Clip(0.5f, Call(0.1f, "AudioShield"), Call(0.5f, "OutAttack"))));
-    public static readonly GameObject enemy5Prefab = Ranged<Enemy5SkeletonController, Enemy5SkeletonManager>("Enemy5", 4, enemy5,
+    public static readonly GameObject enemy5Prefab = Enemy<Enemy5SkeletonController, Enemy5SkeletonManager>("Enemy5", 4, enemy5, 1, 2, false, null,
+        (c, t) => c.Set("magicAttack", magic).Set("fireSkill", fire).Set("attackPos", Obj("AttackPos", t, -0.8f, 1.2f).transform).Set("skillPos", Obj("SkillPos", t).transform),
         ("Attack1", Clip(0.8f, Call(0.4f, "StartAttack"), Call(0.8f, "OutAttack"))), ("Attack2", Clip(0.8f, Call(0.4f, "StartAttack"), Call(0.8f, "OutAttack"))));
-    public static readonly GameObject enemy6Prefab = Ranged<Enemy6SkeletonController, Enemy6SkeletonManager>("Enemy6", 5, enemy6,
+    public static readonly GameObject enemy6Prefab = Enemy<Enemy6SkeletonController, Enemy6SkeletonManager>("Enemy6", 5, enemy6, 1, 2, false, null,
+        (c, t) => c.Set("arrowPrefab", arrow).Set("arrowPos", Obj("AttackPos", t, -0.8f, 1.2f).transform).Set("m_AudioSource", Speaker(t.gameObject)),
         ("Attack", Clip(0.9f, Call(0.5f, "StartAttack"), Call(0.5f, "AudioArrow"), Call(0.9f, "OutAttack"))));
 
-    static GameObject Ranged<TController, TManager>(string name, int id, EnemySkeleton data, params (string, AnimationClip)[] states)
-        where TController : EnemySkeletonController where TManager : Component
-    {
-        GameObject go = Body(name, id, 1, 2, false, out _, melee: false);
-        var all = new List<(string, AnimationClip)> { ("Behit", behit), ("KnockDown", Loop()), ("KnockUp", knockUp), ("Death", Clip(2)) };
-        all.AddRange(states);
-        Anim(go, all.ToArray());
-        Transform shot = Obj("AttackPos", go.transform, -0.8f, 1.2f).transform;
-        TController c = go.Add<TController>();
-        c.Set("data", data).Set("fillPhaseColor", Color.white);
-        if (c is Enemy5SkeletonController)
-            c.Set("magicAttack", magic).Set("fireSkill", fire).Set("attackPos", shot).Set("skillPos", Obj("SkillPos", go.transform).transform);
-        else
-            c.Set("arrowPrefab", arrow).Set("arrowPos", shot).Set("m_AudioSource", Speaker(go));
-        go.Add<TManager>();
-        return go;
-    }
+    public static readonly GameObject spiderCPrefab = Enemy<SpiderCController, SpiderCManager>("SpiderC", 6, spiderC, 0.8f, 0.8f, true, typeof(SpiderCAttack), null);
 
-    public static readonly GameObject spiderCPrefab = Minion();
-
-    static GameObject Minion()
-    {
-        GameObject go = Body("SpiderC", 6, 0.8f, 0.8f, true, out Transform hitbox);
-        hitbox.gameObject.Add<SpiderCAttack>();
-        Anim(go, ("Attack", Swing(0.6f)), ("Behit", behit), ("KnockDown", Loop()), ("KnockUp", knockUp), ("Death", Clip(2)));
-        go.Add<SpiderCController>().Set("data", spiderC).Set("fillPhaseColor", Color.white);
-        go.Add<SpiderCManager>();
-        return go;
-    }
-
-    public static readonly GameObject spiderMPrefab = Mother<SpiderMController, SpiderMManager, SpiderMAttack>("SpiderM", 7, spiderM,
+    public static readonly GameObject spiderMPrefab = Enemy<SpiderMController, SpiderMManager>("SpiderM", 7, spiderM, 1.6f, 1.6f, true, typeof(SpiderMAttack),
+        (c, t) =>
+        {
+            Transform pos = Obj("SpawnPos", t, 0.6f, 1.6f).transform;
+            c.Set("silkPrefab", silk).Set("spiderChild", spiderCPrefab).Set("silkPos", pos).Set("bornPos", pos);
+        },
         ("Attack1", Swing()), ("Attack2", Clip(0.8f, Call(0.4f, "ShotSilk"), Call(0.8f, "OutAttack"))),
         ("Born", Clip(1.2f, Call(0.3f, "StartBorningSpiderChild"), Call(1.2f, "OutBorn"))));
 
@@ -261,27 +237,9 @@ public static class Prefabs
         go.Add<MaokaiCManager>();
     });
 
-    public static readonly GameObject maokaiMPrefab = Mother<MaokaiMController, MaokaiMManager, MaokaiMAttack>("MaokaiM", 9, maokaiM,
+    public static readonly GameObject maokaiMPrefab = Enemy<MaokaiMController, MaokaiMManager>("MaokaiM", 9, maokaiM, 1.6f, 1.6f, true, typeof(MaokaiMAttack),
+        (c, t) => c.Set("maokaiChild", maokaiCPrefab).Set("throwPos", Obj("SpawnPos", t, 0.6f, 1.6f).transform),
         ("Throw", Clip(0.8f, Call(0.4f, "StartThrowingMaokaiChild"), Call(0.8f, "OutThrow"))));
-
-    static GameObject Mother<TController, TManager, TAttack>(string name, int id, EnemySkeleton data, params (string, AnimationClip)[] states)
-        where TController : EnemySkeletonController where TManager : Component where TAttack : Component
-    {
-        GameObject go = Body(name, id, 1.6f, 1.6f, true, out Transform hitbox);
-        hitbox.gameObject.Add<TAttack>();
-        var all = new List<(string, AnimationClip)> { ("Attack", Swing()), ("Behit", behit), ("KnockDown", Loop()), ("KnockUp", knockUp), ("Death", Clip(2)) };
-        all.AddRange(states);
-        Anim(go, all.ToArray());
-        TController c = go.Add<TController>();
-        c.Set("data", data).Set("fillPhaseColor", Color.white);
-        Transform pos = Obj("SpawnPos", go.transform, 0.6f, 1.6f).transform;
-        if (c is SpiderMController)
-            c.Set("silkPrefab", silk).Set("spiderChild", spiderCPrefab).Set("silkPos", pos).Set("bornPos", pos);
-        else
-            c.Set("maokaiChild", maokaiCPrefab).Set("throwPos", pos);
-        go.Add<TManager>();
-        return go;
-    }
 
     public static readonly GameObject buffaloPrefab = Pickup("Buffalo", go =>
     {
