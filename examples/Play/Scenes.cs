@@ -48,7 +48,10 @@ public static class Scenes
 
         GameObject selectMap = Obj("SelectMap", canvas, ui: true, active: false);
         GameObject[] pages = { Obj("Page1", selectMap.transform, ui: true, active: false), Obj("Page2", selectMap.transform, ui: true, active: false) };
-        for (int i = 0; i < Prefabs.maps.Length; i++) Label("Map" + (i + 1), pages[0].transform, "Map " + (i + 1));
+        ListMap saved = PlayerProfile.GetMaps();
+        string[] states = { "", "open", "locked", "done" };
+        for (int i = 0; i < Prefabs.maps.Length; i++)
+            Label("Map" + (i + 1), pages[0].transform, $"Map {i + 1}: {states[saved.listMaps[i].state]}, {saved.listMaps[i].star} stars");
         Label("ComingSoonMaps", pages[1].transform, "More maps coming soon");
         selectMap.Add<SelectMapPanel>().Set("arrowBack", Obj("ArrowBack", selectMap.transform, ui: true)).Set("arrowNext", Obj("ArrowNext", selectMap.transform, ui: true))
             .Set("listPanel", pages).Set("listMapPrefab", Prefabs.maps).Set("loading", loading);
