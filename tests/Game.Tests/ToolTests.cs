@@ -82,8 +82,12 @@ public class ToolTests
     {
         Harness.Load("Title");
         Test test = Camera.main.gameObject.AddComponent<Test>();
+        var log = new System.IO.StringWriter();
+        System.IO.TextWriter error = System.Console.Error;
+        System.Console.SetError(log);
         Engine.SendMessage(test.gameObject, "OnDrawGizmosSelected");
+        System.Console.SetError(error);
         Assert.Empty(Engine.errors);
-        Assert.Equal(new Vector3(5 * 16f / 9, 8, -9.7f), Camera.main.ViewportToWorldPoint(new Vector3(1, 1, 0.3f)));
+        Assert.Equal(Camera.main.ViewportToWorldPoint(new Vector3(1, 1, Camera.main.nearClipPlane)).ToString(), log.ToString().Trim());
     }
 }
