@@ -24,9 +24,7 @@ namespace UnityEngine
 
     public struct AnimatorStateInfo
     {
-        internal string name;
         public float normalizedTime;
-        public bool IsName(string state) => name == state;
     }
 
     public class Animator : Behaviour
@@ -53,7 +51,7 @@ namespace UnityEngine
         }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) =>
-            new AnimatorStateInfo { name = stateName, normalizedTime = clip == null || clip.length == 0 ? 0 : time / clip.length };
+            new AnimatorStateInfo { normalizedTime = clip == null || clip.length == 0 ? 0 : time / clip.length };
 
         internal void Advance(float dt)
         {

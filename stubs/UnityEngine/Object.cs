@@ -218,7 +218,6 @@ namespace UnityEngine
         internal bool awoken, started;
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-        public void StopAllCoroutines() => Engine.coroutines.RemoveAll(c => c.owner == this);
     }
 
     [AttributeUsage(AttributeTargets.Field)]
