@@ -120,9 +120,10 @@ public static class Prefabs
     /// <summary>Indexed by ItemDrop.id.</summary>
     public static readonly GameObject[] items = { Item(0, "Sword"), Item(1, "Armor"), Item(2, "Ring"), Item(3, "Pendant") };
 
-    static GameObject Pickup(string name, System.Action<GameObject> init)
+    static GameObject Pickup(string name, System.Action<GameObject> init) => Setup(Obj(name, isPrefab: true), init);
+
+    static GameObject Setup(GameObject go, System.Action<GameObject> init)
     {
-        GameObject go = Obj(name, isPrefab: true);
         init(go);
         return go;
     }
@@ -164,6 +165,16 @@ public static class Prefabs
     static readonly AnimationClip behit = Clip(0.4f, Call(0.4f, "OutAnimToMoveState"));
     static readonly AnimationClip knockUp = Clip(0.6f, Call(0.6f, "OutAnimToMoveState"));
 
+    /// <summary>An enemy prefab's body: tagged Enemy, with its type, a box standing on its position and a renderer.</summary>
+    static GameObject EnemyBody(string name, int id, float w, float h)
+    {
+        GameObject go = Obj(name, tag: "Enemy", isPrefab: true);
+        go.Add<Entity>().id = id;
+        Box(go, w, h, body: true);
+        go.Add<MeshRenderer>();
+        return go;
+    }
+
     static AnimationClip Swing(float length = 0.8f) =>
         Clip(length, Open(0.3f, "Hitbox"), Open(0.45f, "Hitbox", false), Call(length, "OutAttack"));
 
@@ -175,10 +186,7 @@ public static class Prefabs
         System.Action<TController, Transform> wire, params (string, AnimationClip)[] states)
         where TController : EnemySkeletonController where TManager : Component
     {
-        GameObject go = Obj(name, tag: "Enemy", isPrefab: true);
-        go.Add<Entity>().id = id;
-        Box(go, w, h, body: true);
-        go.Add<MeshRenderer>();
+        GameObject go = EnemyBody(name, id, w, h);
         var all = new List<(string, AnimationClip)> { ("Behit", behit), ("KnockDown", Loop()), ("KnockUp", knockUp), ("Death", Clip(2)) };
         if (attack != null)
         {
@@ -221,12 +229,8 @@ public static class Prefabs
         ("Attack1", Swing()), ("Attack2", Clip(0.8f, Call(0.4f, "ShotSilk"), Call(0.8f, "OutAttack"))),
         ("Born", Clip(1.2f, Call(0.3f, "StartBorningSpiderChild"), Call(1.2f, "OutBorn"))));
 
-    public static readonly GameObject maokaiCPrefab = Pickup("MaokaiC", go =>
+    public static readonly GameObject maokaiCPrefab = Setup(EnemyBody("MaokaiC", 8, 0.8f, 0.8f), go =>
     {
-        go.tag = "Enemy";
-        go.Add<Entity>().id = 8;
-        Box(go, 0.8f, 0.8f, body: true);
-        go.Add<MeshRenderer>();
         Speaker(go);
         GameObject blast = Obj("Explosive", go.transform, 0, 0.4f, active: false);
         Box(blast, 2.5f, 2.5f, trigger: true, cy: 0);
@@ -241,12 +245,8 @@ public static class Prefabs
         (c, t) => c.Set("maokaiChild", maokaiCPrefab).Set("throwPos", Obj("SpawnPos", t, 0.6f, 1.6f).transform),
         ("Throw", Clip(0.8f, Call(0.4f, "StartThrowingMaokaiChild"), Call(0.8f, "OutThrow"))));
 
-    public static readonly GameObject buffaloPrefab = Pickup("Buffalo", go =>
+    public static readonly GameObject buffaloPrefab = Setup(EnemyBody("Buffalo", 11, 2.5f, 2.5f), go =>
     {
-        go.tag = "Enemy";
-        go.Add<Entity>().id = 11;
-        Box(go, 2.5f, 2.5f, body: true);
-        go.Add<MeshRenderer>();
         Speaker(go);
         Transform t = go.transform;
         Box(Obj("Attack", t, -2, 1.2f, active: false), 2.5f, 2.5f, trigger: true, cy: 0).gameObject.Add<BossBuffaloAttack>();
@@ -267,11 +267,8 @@ public static class Prefabs
         go.Add<BossBuffaloManager>().Set("rageEffect", rage).haveRage = true;
     });
 
-    public static readonly GameObject hecarimPrefab = Pickup("Hecarim", go =>
+    public static readonly GameObject hecarimPrefab = Setup(EnemyBody("Hecarim", 12, 2, 2.5f), go =>
     {
-        go.tag = "Enemy";
-        go.Add<Entity>().id = 12;
-        Box(go, 2, 2.5f, body: true);
         Box(Obj("Attack", go.transform, -1.8f, 1.2f, active: false), 2, 2.5f, trigger: true, cy: 0).gameObject.Add<BossHecarimAttack>();
         Anim(go, ("Attack", Clip(0.8f, Open(0.3f, "Attack"), Open(0.5f, "Attack", false))));
         go.Add<BossHecarimController>().data = hecarimData;
