@@ -164,6 +164,8 @@ public static class Prefabs
     #region Enemies
     static readonly AnimationClip behit = Clip(0.4f, Call(0.4f, "OutAnimToMoveState"));
     static readonly AnimationClip knockUp = Clip(0.6f, Call(0.6f, "OutAnimToMoveState"));
+    /// <summary>The mothers' knock-down: they do not wait to land, the clip gets them up.</summary>
+    static readonly AnimationClip getUp = Clip(2f, Call(2f, "OutAnimToMoveState"));
 
     /// <summary>An enemy prefab's body: tagged Enemy, with its type, a box standing on its position and a renderer.</summary>
     static GameObject EnemyBody(string name, int id, float w, float h)
@@ -227,7 +229,7 @@ public static class Prefabs
             c.Set("silkPrefab", silk).Set("spiderChild", spiderCPrefab).Set("silkPos", pos).Set("bornPos", pos);
         },
         ("Attack1", Swing()), ("Attack2", Clip(0.8f, Call(0.4f, "ShotSilk"), Call(0.8f, "OutAttack"))),
-        ("Born", Clip(1.2f, Call(0.3f, "StartBorningSpiderChild"), Call(1.2f, "OutBorn"))));
+        ("Born", Clip(1.2f, Call(0.3f, "StartBorningSpiderChild"), Call(1.2f, "OutBorn"))), ("KnockDown", getUp));
 
     public static readonly GameObject maokaiCPrefab = Setup(EnemyBody("MaokaiC", 8, 0.8f, 0.8f), go =>
     {
@@ -243,7 +245,7 @@ public static class Prefabs
 
     public static readonly GameObject maokaiMPrefab = Enemy<MaokaiMController, MaokaiMManager>("MaokaiM", 9, maokaiM, 1.6f, 1.6f, true, typeof(MaokaiMAttack),
         (c, t) => c.Set("maokaiChild", maokaiCPrefab).Set("throwPos", Obj("SpawnPos", t, 0.6f, 1.6f).transform),
-        ("Throw", Clip(0.8f, Call(0.4f, "StartThrowingMaokaiChild"), Call(0.8f, "OutThrow"))));
+        ("Throw", Clip(0.8f, Call(0.4f, "StartThrowingMaokaiChild"), Call(0.8f, "OutThrow"))), ("KnockDown", getUp));
 
     public static readonly GameObject buffaloPrefab = Setup(EnemyBody("Buffalo", 11, 2.5f, 2.5f), go =>
     {
@@ -257,7 +259,7 @@ public static class Prefabs
             ("Attack1", Clip(0.9f, Call(0.3f, "AudioAttack"), Open(0.4f, "Attack"), Open(0.55f, "Attack", false), Call(0.9f, "OutAttack"))),
             ("Attack2", Clip(0.9f, Call(0.3f, "AudioAttack"), Open(0.4f, "Attack"), Open(0.55f, "Attack", false), Call(0.9f, "OutAttack"))),
             ("StartDash", Clip(0.6f, Call(0.3f, "AudioDash"), Open(0.6f, "Dash"), Call(0.6f, "StartDash"))),
-            ("EndDash", Clip(0.6f, Open(0f, "Dash", false), Call(0.6f, "OutAnimToMoveState"))),
+            ("EndDash", Clip(0.6f, Call(0.6f, "OutAnimToMoveState"))),
             ("Throw", Clip(1f, Call(0.2f, "AudioStartMagic"), Call(0.6f, "AudioThrowStone"), Call(1f, "OutThrow"))),
             ("Skill", Clip(1.2f, Call(0.2f, "ShakeStartSkill"), Open(0.5f, "Skill"), Open(0.7f, "Skill", false), Call(1.2f, "OutAnimToMoveState"))),
             ("Stun", Loop()), ("Death", Clip(2, Call(0f, "AudioDie"))));

@@ -86,6 +86,15 @@ public static class Program
 
     static string Pointer(string[] a)
     {
+        if (float.TryParse(a[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float x))
+        {
+            var point = new Vector3(x, F(a[2]), 0);
+            if (a[0] == "down") Input.PressMouse(point);
+            else if (a[0] == "up") Input.ReleaseMouse(point);
+            else Input.mousePosition = point;
+            Engine.Step(Frame);
+            return "";
+        }
         GameObject go = Engine.Find(a[1]);
         if (go == null) return "no active object: " + a[1];
         var data = new PointerEventData { position = a.Length > 3 ? new Vector2(F(a[2]), F(a[3])) : (Vector2)go.transform.position };
@@ -99,7 +108,7 @@ public static class Program
         return "";
     }
 
-    /// <summary>What the screen shows: texts, bars, animated objects and the sounds since last time.</summary>
+    /// <summary>What the screen shows: texts, bars, animated objects (turned: their angle about y) and the sounds since last time.</summary>
     public static string Screen()
     {
         var sb = new StringBuilder($"== {SceneManager.current} t={Time.time:0.00}s\n");
@@ -107,8 +116,11 @@ public static class Program
         {
             if (go.GetComponent<Text>() is Text t && t.text.Length > 0) sb.Append($"text {go.name}: {t.text}\n");
             if (go.GetComponent<Image>() is Image i) sb.Append($"bar {go.name}: {i.fillAmount * 100:0}%\n");
-            if (go.GetComponent<Animator>() is Animator anim && anim.stateName != null)
-                sb.Append($"{go.name} ({go.transform.position.x:0.0}, {go.transform.position.y:0.0}) {anim.stateName}\n");
+            if (go.GetComponent<Animator>() is Animator anim)
+            {
+                float turn = go.transform.eulerAngles.y;
+                sb.Append($"{go.name} ({go.transform.position.x:0.0}, {go.transform.position.y:0.0}){(turn != 0 ? $" turned {turn:0}" : "")} {anim.stateName}\n");
+            }
         }
         if (AudioSource.played.Count > 0) sb.Append("sounds: " + string.Join(", ", AudioSource.played) + "\n");
         AudioSource.played.Clear();

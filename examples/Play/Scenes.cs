@@ -121,13 +121,12 @@ public static class Scenes
         var slashes = new Animator[4];
         for (int i = 0; i < 4; i++) slashes[i] = Anim(Obj("Slash" + i, t, 1.2f, 1), ("Slash" + i, Clip(0.2f)));
 
-        AnimationEvent closeSword = Open(0f, "Sword", false);
         var states = new System.Collections.Generic.List<(string, AnimationClip)>
         {
             ("Dash", Loop(0.25f)), ("Skill3", Clip(0.6f, Call(0.6f, "OutAnimToIdle"))),
             ("Skill1", Clip(1f, Call(0.2f, "EnableSkill1", 0), Call(0.4f, "DisableSkill1", 0), Call(0.5f, "EnableSkill1", 1), Call(0.7f, "DisableSkill1", 1), Call(1f, "OutAnimToIdle"))),
             ("Skill2", Clip(0.8f, Open(0.3f, "Skill2"), Open(0.5f, "Skill2", false), Call(0.8f, "OutAnimToIdle"))),
-            ("Hurt", Clip(0.3f, closeSword, Call(0.3f, "OutAnimToIdle"))), ("KnockDown", Clip(1f, closeSword)), ("Death", Clip(1f, closeSword)),
+            ("Hurt", Clip(0.3f, Call(0.3f, "OutAnimToIdle"))), ("KnockDown", Clip(1f)), ("Death", Clip(1f)),
         };
         for (int i = 1; i <= Prefabs.player.dmgAttack.Length; i++)
             states.Add(("Attack" + i, Clip(0.35f, Open(0.1f, "Sword"), Call(0.1f, "PlaySlash", i - 1), Open(0.25f, "Sword", false), Call(0.35f, "OutAttack"))));

@@ -8,19 +8,19 @@ namespace EZCameraShake
 {
     public class CameraShakeInstance
     {
-        public float Magnitude, Roughness;
+        readonly float magnitude, roughness;
         public float ScaleMagnitude = 1f;
         public bool DeleteOnInactive;
         float fade, fadeTarget, fadeSpeed;
         float tick = (float)Random.Range(0, 1000);
 
-        public CameraShakeInstance(float magnitude, float roughness)
+        internal CameraShakeInstance(float magnitude, float roughness)
         {
-            Magnitude = magnitude;
-            Roughness = roughness;
+            this.magnitude = magnitude;
+            this.roughness = roughness;
         }
 
-        public bool IsFadedOut => fade <= 0f && fadeTarget <= 0f;
+        bool IsFadedOut => fade <= 0f && fadeTarget <= 0f;
 
         public void StartFadeIn(float fadeInTime) => FadeTo(1f, fadeInTime);
         public void StartFadeOut(float fadeOutTime) => FadeTo(0f, fadeOutTime);
@@ -40,8 +40,8 @@ namespace EZCameraShake
             float before = fade;
             fade = Mathf.MoveTowards(fade, fadeTarget, fadeSpeed * dt);
             Done = DeleteOnInactive && before > 0f && IsFadedOut;
-            tick += dt * Roughness;
-            float amount = Magnitude * fade * ScaleMagnitude;
+            tick += dt * roughness;
+            float amount = magnitude * fade * ScaleMagnitude;
             return new Vector3(Noise(tick) * amount, Noise(tick + 100f) * amount, 0);
         }
 

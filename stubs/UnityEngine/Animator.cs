@@ -1,6 +1,8 @@
 // Stand-in for Unity: an Animator plays clips that the host gives it. A clip has a length,
 // may loop, and has events at times: a method called by name on the object, or a child object
-// set active or inactive (hitboxes).
+// set active or inactive (hitboxes). As Unity writes defaults, a state change puts the children
+// that the old clip set back to their state in the scene or prefab, and an object activated
+// again starts at the default state.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -33,10 +35,12 @@ namespace UnityEngine
         /// <summary>Host hook: the clips of each state.</summary>
         public Dictionary<string, AnimationClip> clips = new Dictionary<string, AnimationClip>();
         public string stateName;
-        public float speed = 1f;
+        /// <summary>Host hook: the state that the Animator starts in when its object is activated.</summary>
+        public string defaultState;
         float time;
         bool fresh;
         int version;
+        internal Dictionary<string, bool> defaults;
 
         public Animator() { all.Add(this); }
 
@@ -44,6 +48,7 @@ namespace UnityEngine
 
         public void Play(string stateName, int layer = -1, float normalizedTime = 0f)
         {
+            WriteDefaults();
             this.stateName = stateName;
             time = normalizedTime * (clip?.length ?? 0);
             fresh = true;
@@ -53,13 +58,33 @@ namespace UnityEngine
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) =>
             new AnimatorStateInfo { normalizedTime = clip == null || clip.length == 0 ? 0 : time / clip.length };
 
+        /// <summary>On activation: the children's defaults are read the first time, then it starts again.</summary>
+        internal void Restart()
+        {
+            if (defaults == null)
+            {
+                defaults = new Dictionary<string, bool>();
+                foreach (AnimationClip c in clips.Values)
+                    foreach (AnimationEvent e in c.events)
+                        if (e.child != null && FindChild(transform, e.child) is Transform t) defaults[e.child] = t.gameObject.activeSelf;
+            }
+            Play(defaultState);
+        }
+
+        void WriteDefaults()
+        {
+            if (clip == null || defaults == null) return;
+            foreach (AnimationEvent e in clip.events)
+                if (e.child != null && defaults.TryGetValue(e.child, out bool active)) FindChild(transform, e.child)?.gameObject.SetActive(active);
+        }
+
         internal void Advance(float dt)
         {
             AnimationClip c = clip;
             if (c == null) return;
             float from = fresh ? time - 1e-6f : time;
             fresh = false;
-            time += dt * speed;
+            time += dt;
             int v = version;
             while (true)
             {

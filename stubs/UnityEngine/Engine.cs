@@ -16,13 +16,13 @@ namespace UnityEngine
         static readonly List<(Object obj, float time)> destroys = new List<(Object, float)>();
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         internal static bool building;
-        public static int frameCount;
+        static int frameCount;
         /// <summary>Exceptions thrown by game code; Unity logs them and goes on, so does the host.</summary>
         public static readonly List<Exception> errors = new List<Exception>();
 
         #region Host hooks
         /// <summary>Builds objects with messages held back, then wakes what is active, as a scene load does.</summary>
-        public static void Build(Action builder)
+        internal static void Build(Action builder)
         {
             building = true;
             try { builder(); }
@@ -146,6 +146,8 @@ namespace UnityEngine
         {
             if (building || !go.activeInHierarchy) return;
             foreach (Component c in go.components.ToArray())
+                if (c is Animator a) a.Restart();
+            foreach (Component c in go.components.ToArray())
                 if (c is MonoBehaviour m && go.activeInHierarchy) Wake(m);
             foreach (Transform child in go.transform.children.ToArray())
                 Activate(child.gameObject);
@@ -189,7 +191,7 @@ namespace UnityEngine
                 var clone = (Component)c.CloneShallow();
                 clone.gameObject = go;
                 if (clone is MonoBehaviour m) { m.awoken = false; m.started = false; }
-                if (clone is Animator a) Animator.all.Add(a);
+                if (clone is Animator a) { a.defaults = null; Animator.all.Add(a); }
                 go.components.Add(clone);
                 map[c] = clone;
             }
@@ -282,9 +284,7 @@ namespace UnityEngine
         #endregion
     }
 
-    public class YieldInstruction { }
-
-    public class Coroutine : YieldInstruction
+    public class Coroutine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
@@ -294,7 +294,7 @@ namespace UnityEngine
         internal bool done;
     }
 
-    public class WaitForSeconds : YieldInstruction
+    public class WaitForSeconds
     {
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
@@ -307,7 +307,7 @@ namespace UnityEngine
         public static float fixedDeltaTime = 0.02f;
     }
 
-    public enum KeyCode { None, LeftShift, Space, Escape, Return, LeftArrow, RightArrow, A, D }
+    public enum KeyCode { LeftShift }
 
     public static class Input
     {

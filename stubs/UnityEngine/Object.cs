@@ -73,8 +73,6 @@ namespace UnityEngine
                 if (t != typeof(RectTransform) && t != typeof(Transform)) AddComponent(t);
         }
 
-        public GameObject() : this("New Game Object") { }
-
         public Transform transform { get; internal set; }
         public GameObject gameObject => this;
         public bool activeSelf => active;
@@ -133,18 +131,17 @@ namespace UnityEngine
         public bool CompareTag(string t) => gameObject.CompareTag(t);
     }
 
-    public enum Space { World, Self }
+    public enum Space { World }
 
     public class Transform : Component
     {
         Vector3 lp;
         Quaternion lr = Quaternion.identity;
-        public Vector3 localScale = Vector3.one;
+        public Vector3 localScale = new Vector3(1, 1, 1);
         Transform p;
         internal List<Transform> children = new List<Transform>();
 
         public Vector3 localPosition { get => lp; set => lp = value; }
-        public Quaternion localRotation { get => lr; set => lr = value; }
         public Vector3 localEulerAngles { get => lr.eulerAngles; set => lr = Quaternion.Euler(value); }
         public Vector3 position { get => p == null ? lp : p.TransformPoint(lp); set => lp = p == null ? value : p.InverseTransformPoint(value); }
         public Quaternion rotation { get => p == null ? lr : p.rotation * lr; set => lr = p == null ? value : Quaternion.Inverse(p.rotation) * value; }
@@ -155,13 +152,13 @@ namespace UnityEngine
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
 
-        public Vector3 TransformPoint(Vector3 v)
+        internal Vector3 TransformPoint(Vector3 v)
         {
-            Vector3 local = lp + lr * Vector3.Scale(localScale, v);
+            Vector3 local = lp + lr * new Vector3(localScale.x * v.x, localScale.y * v.y, localScale.z * v.z);
             return p == null ? local : p.TransformPoint(local);
         }
 
-        public Vector3 InverseTransformPoint(Vector3 w)
+        internal Vector3 InverseTransformPoint(Vector3 w)
         {
             Vector3 v = Quaternion.Inverse(lr) * ((p == null ? w : p.InverseTransformPoint(w)) - lp);
             return new Vector3(v.x / localScale.x, v.y / localScale.y, v.z / localScale.z);
@@ -184,11 +181,7 @@ namespace UnityEngine
 
         public void Rotate(float x, float y, float z) => lr = lr * Quaternion.Euler(x, y, z);
 
-        public void Rotate(Vector3 axis, float angle, Space relativeTo)
-        {
-            if (relativeTo == Space.World) rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-            else lr = lr * Quaternion.AngleAxis(angle, axis);
-        }
+        public void Rotate(Vector3 axis, float angle, Space relativeTo) => rotation = Quaternion.AngleAxis(angle, axis) * rotation;
 
         internal void ResetHierarchy() { p = null; children = new List<Transform>(); }
         internal void AttachClone(Transform parentClone) { p = parentClone; parentClone.children.Add(this); }

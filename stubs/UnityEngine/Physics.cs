@@ -5,37 +5,26 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Impulse }
 
     public class Rigidbody : Component
     {
         public Vector3 velocity;
         public bool useGravity = true;
-        public bool isKinematic;
-        public float mass = 1f;
 
         public Vector3 position { get => transform.position; set => transform.position = value; }
         public void MovePosition(Vector3 target) => transform.position = target;
 
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
-        {
-            switch (mode)
-            {
-                case ForceMode.Impulse: velocity += force / mass; break;
-                case ForceMode.VelocityChange: velocity += force; break;
-                case ForceMode.Acceleration: velocity += force * Time.fixedDeltaTime; break;
-                default: velocity += force * Time.fixedDeltaTime / mass; break;
-            }
-        }
+        /// <summary>An impulse on a body of unit mass.</summary>
+        public void AddForce(Vector3 force, ForceMode mode) => velocity += force;
     }
 
     /// <summary>An axis-aligned box around the object's position.</summary>
     public class Collider : Component
     {
         public Vector3 center;
-        public Vector3 size = Vector3.one;
+        public Vector3 size = new Vector3(1, 1, 1);
         public bool isTrigger;
-        public bool enabled = true;
 
         internal Rigidbody body
         {
@@ -48,7 +37,7 @@ namespace UnityEngine
         }
 
         internal Vector3 worldCenter => transform.TransformPoint(center);
-        internal bool live => enabled && gameObject.activeInHierarchy;
+        internal bool live => gameObject.activeInHierarchy;
 
         internal bool Touches(Collider o, float eps = 1e-4f)
         {
@@ -60,17 +49,14 @@ namespace UnityEngine
             Mathf.Abs(p.x - worldCenter.x) <= size.x / 2 && Mathf.Abs(p.y - worldCenter.y) <= size.y / 2;
     }
 
-    public class BoxCollider : Collider { }
-
     public class Collision
     {
         public GameObject gameObject;
-        public Collider collider;
     }
 
     public static class Physics
     {
-        public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+        static readonly Vector3 gravity = new Vector3(0, -9.81f, 0);
         const float friction = 0.6f;
         static readonly HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
 
@@ -82,12 +68,12 @@ namespace UnityEngine
             foreach (GameObject go in Engine.objects)
                 if (go.activeInHierarchy)
                     foreach (Component c in go.components)
-                        if (c is Collider col && col.enabled) colliders.Add(col);
+                        if (c is Collider col) colliders.Add(col);
 
             foreach (GameObject go in Engine.objects.ToArray())
             {
                 Rigidbody rb = go.GetComponent<Rigidbody>();
-                if (rb == null || rb.isKinematic || !go.activeInHierarchy) continue;
+                if (rb == null || !go.activeInHierarchy) continue;
                 if (rb.useGravity) rb.velocity += gravity * dt;
                 rb.position += rb.velocity * dt;
                 Collider own = go.GetComponent<Collider>();
@@ -127,15 +113,15 @@ namespace UnityEngine
         static void Notify(Collider a, Collider b, string message)
         {
             bool trigger = message != "OnCollisionEnter";
-            Engine.SendMessage(a.gameObject, message, trigger ? b : (object)new Collision { gameObject = b.gameObject, collider = b });
-            if (b.live) Engine.SendMessage(b.gameObject, message, trigger ? a : (object)new Collision { gameObject = a.gameObject, collider = a });
+            Engine.SendMessage(a.gameObject, message, trigger ? b : (object)new Collision { gameObject = b.gameObject });
+            if (b.live) Engine.SendMessage(b.gameObject, message, trigger ? a : (object)new Collision { gameObject = a.gameObject });
         }
 
         /// <summary>A press at a screen point, taken as a world point on the x-y plane, sends OnMouseDown to what it hits.</summary>
         internal static void MouseDown(Vector3 point)
         {
             foreach (GameObject go in Engine.objects.ToArray())
-                if (go.activeInHierarchy && go.GetComponent<Collider>() is Collider c && c.enabled && c.Contains(point))
+                if (go.activeInHierarchy && go.GetComponent<Collider>() is Collider c && c.Contains(point))
                     Engine.SendMessage(go, "OnMouseDown");
         }
     }

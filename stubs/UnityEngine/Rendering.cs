@@ -11,11 +11,10 @@ namespace UnityEngine
         public Vector2 mainTextureOffset;
     }
 
+    /// <summary>Colours for a renderer; there is no renderer to take them.</summary>
     public class MaterialPropertyBlock
     {
-        internal readonly Dictionary<int, Color> colors = new Dictionary<int, Color>();
-        public void SetColor(int nameID, Color value) => colors[nameID] = value;
-        public Color GetColor(int nameID) => colors.TryGetValue(nameID, out Color c) ? c : default;
+        public void SetColor(int nameID, Color value) { }
     }
 
     public static class Shader
@@ -27,14 +26,8 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public bool enabled = true;
-        public Material material;
-        public MaterialPropertyBlock propertyBlock = new MaterialPropertyBlock();
 
-        public void SetPropertyBlock(MaterialPropertyBlock block)
-        {
-            propertyBlock = new MaterialPropertyBlock();
-            foreach (var kv in block.colors) propertyBlock.colors[kv.Key] = kv.Value;
-        }
+        public void SetPropertyBlock(MaterialPropertyBlock block) { }
     }
 
     public class SpriteRenderer : Renderer
@@ -44,17 +37,16 @@ namespace UnityEngine
 
     public class MeshRenderer : Renderer { }
 
+    /// <summary>Particles are drawn by the renderer, which is not here.</summary>
     public class ParticleSystem : Component
     {
-        public bool isPlaying;
-        public void Play() => isPlaying = true;
+        public void Play() { }
     }
 
     public class Camera : Behaviour
     {
         public float nearClipPlane = 0.3f;
-        public float orthographicSize = 5f;
-        public float aspect = 16f / 9f;
+        const float orthographicSize = 5f, aspect = 16f / 9f;
 
         public static Camera main
         {
@@ -80,13 +72,8 @@ namespace UnityEngine
         /// <summary>Host hook: the names of the clips played since the host last read them.</summary>
         public static readonly List<string> played = new List<string>();
         public AudioClip clip;
-        public bool isPlaying;
 
-        public void Play()
-        {
-            isPlaying = true;
-            played.Add(clip?.name);
-        }
+        public void Play() => played.Add(clip?.name);
     }
 
     public class Canvas : Behaviour { }
@@ -112,8 +99,6 @@ namespace UnityEngine.UI
     public class Image : Behaviour
     {
         public float fillAmount = 1f;
-        public Sprite sprite;
-        public Color color = Color.white;
     }
 
     public class Text : Behaviour

@@ -43,7 +43,7 @@ namespace UnityEngine
             Save();
         }
 
-        public static void Save() => File.WriteAllText(path, Prefs.ToJsonString());
+        static void Save() => File.WriteAllText(path, Prefs.ToJsonString());
     }
 
     public static class JsonUtility

@@ -191,6 +191,24 @@ public class EnemyTests
         Assert.Equal(0, GamePlayManager.instance.countCurEnemies);
         Harness.Wait(1f);
         Assert.False(child.gameObject.activeSelf);
+        child.gameObject.SetActive(true);
+        Assert.Equal("Idle", child.GetComponent<Animator>().stateName);
+    }
+
+    [Fact]
+    public void MothersGetUpAfterASkillThenWalkAndTakeTheSword()
+    {
+        Harness.StartMap(1);
+        var mothers = new EnemySkeletonController[] { Spawn<SpiderMController>(Prefabs.spiderMPrefab, 4), Spawn<MaokaiMController>(Prefabs.maokaiMPrefab, 4.5f) };
+        Harness.Run("click PlayerUI Skill2");
+        Harness.Wait(0.4f);
+        Assert.All(mothers, m => Assert.Equal("KnockDown", m.GetComponent<Animator>().stateName));
+        Assert.True(WaitFor(() => mothers.All(m => m.enemyState != EnemyState.KnockUp), 3));
+        Assert.True(WaitFor(() => mothers.All(m => m.transform.position.x < 6), 5));
+        float[] health = mothers.Select(m => m.GetComponent<EnemySkeletonManager>().health).ToArray();
+        Harness.Run("down AttackButton");
+        Harness.Wait(1.5f);
+        Assert.All(mothers, m => Assert.True(m.GetComponent<EnemySkeletonManager>().health < health[System.Array.IndexOf(mothers, m)]));
     }
 
     [Fact]

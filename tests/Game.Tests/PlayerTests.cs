@@ -74,6 +74,20 @@ public class PlayerTests
     }
 
     [Fact]
+    public void ADashThatCutsASwingClosesTheSword()
+    {
+        Harness.StartMap(0);
+        Harness.Run("down AttackButton");
+        Harness.Wait(0.12f);
+        Assert.NotNull(Harness.Find("Sword"));
+        Harness.Run("up AttackButton");
+        Harness.Run("click PlayerUI Dash");
+        Assert.Null(Harness.Find("Sword"));
+        Harness.Wait(1f);
+        Assert.Null(Harness.Find("Sword"));
+    }
+
+    [Fact]
     public void SkillsOpenTheirHitboxesAndCount()
     {
         Harness.StartMap(0);

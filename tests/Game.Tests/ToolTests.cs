@@ -60,21 +60,12 @@ public class ToolTests
         PlayerPrefs.DeleteAll();
         Harness.Load("MainMenu");
         Transform model = Harness.Find("PlayerModel").transform;
-        Harness.Run("tap 5 5");
-        Input.mousePosition = new Vector3(25, 5, 0);
-        Harness.Wait(0.1f);
+        foreach (string command in new[] { "down 5 5", "drag 25 5", "up 25 5" }) Harness.Run(command);
         Assert.Equal(0, model.eulerAngles.y, 3);
 
-        Input.PressMouse(new Vector3(0, 0, 0));
-        Harness.Wait(0.02f);
-        Input.mousePosition = new Vector3(20, 0, 0);
-        Harness.Wait(0.02f);
+        foreach (string command in new[] { "down 0 0", "drag 10 0", "drag 20 0", "up 20 0", "drag 60 0" }) Harness.Run(command);
         Assert.Equal(350, model.eulerAngles.y, 3);
-        Input.ReleaseMouse(new Vector3(20, 0, 0));
-        Harness.Wait(0.02f);
-        Input.mousePosition = new Vector3(60, 0, 0);
-        Harness.Wait(0.1f);
-        Assert.Equal(350, model.eulerAngles.y, 3);
+        Assert.Contains("PlayerModel (0.0, -1.0) turned 350 Idle", Harness.Run("screen"));
     }
 
     [Fact]
