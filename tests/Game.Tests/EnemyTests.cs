@@ -208,7 +208,7 @@ public class EnemyTests
         float[] health = mothers.Select(m => m.GetComponent<EnemySkeletonManager>().health).ToArray();
         Harness.Run("down AttackButton");
         Harness.Wait(1.5f);
-        Assert.All(mothers, m => Assert.True(m.GetComponent<EnemySkeletonManager>().health < health[System.Array.IndexOf(mothers, m)]));
+        Assert.All(mothers.Zip(health), p => Assert.True(p.First.GetComponent<EnemySkeletonManager>().health < p.Second));
     }
 
     [Fact]
