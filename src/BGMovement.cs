@@ -24,9 +24,9 @@ public class BGMovement : MonoBehaviour
             mar.mainTextureOffset = mar.mainTextureOffset + new Vector2((Camera.main.transform.position.x - LastPos.x) * Time.smoothDeltaTime * speed, 0);
             if (Mathf.Abs(mar.mainTextureOffset.x) >= 1f)
             {
-                // With a repeating texture, offsets 1 and 0 look alike, so resetting only drops
-                // the overshoot.
-                mar.mainTextureOffset = new Vector2(0, 0);
+                // With a repeating texture, offsets 1 and 0 look alike, so only whole units are
+                // dropped.
+                mar.mainTextureOffset = new Vector2(mar.mainTextureOffset.x % 1f, mar.mainTextureOffset.y);
             }
             LastPos = Camera.main.transform.position;
         }

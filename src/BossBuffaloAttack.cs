@@ -2,14 +2,14 @@ using UnityEngine;
 
 /// <summary>
 /// Hitbox for normal attacks. The parent must hold BossBuffaloController and Entity. Damage is
-/// fixed once in Start.
+/// read on every enable.
 /// </summary>
 public class BossBuffaloAttack : MonoBehaviour
 {
     //buffalo data
     float damage;
 
-    void Start()
+    void OnEnable()
     {
 
         damage = transform.parent.GetComponent<BossBuffaloController>().data.dmgBase * (transform.parent.GetComponent<Entity>().scaleDamage);

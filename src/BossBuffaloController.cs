@@ -395,7 +395,7 @@ public class BossBuffaloController : PoolObject
     #region Rage
     public void SetStateRage()
     {
-        // Affects throw choice and stone count. Nothing in this class clears it.
+        // Affects throw choice and stone count. Cleared when the boss is enabled again.
         isRage = true;
     }
     #endregion
@@ -592,6 +592,11 @@ public class BossBuffaloController : PoolObject
         soulReward = (int)(data.soulReward * entity.scaleSoul);
         scaleDamage = entity.scaleDamage;
         moveSpeed = data.moveSpeed * entity.scaleSpeed;
+
+        // A pooled boss comes back from Death: idle, tagged as an enemy again and out of rage.
+        SetStateIdle();
+        gameObject.tag = "Enemy";
+        isRage = false;
 
         block = new MaterialPropertyBlock();
         // Must capture the original before the fade below starts changing fillPhaseColor.

@@ -30,6 +30,7 @@ public class BossBuffaloManager : MonoBehaviour, IEnemyDamagedByAttack, IEnemyDa
         curHealth = maxHealth;
 
         armor = controller.data.armor * entity.scaleArmor;
+        rageEffect.SetActive(false);
     }
 
     #region IEnemyDamagedByAttack implementation

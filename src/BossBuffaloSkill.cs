@@ -1,14 +1,14 @@
 using UnityEngine;
 
 /// <summary>
-/// Skill hitbox. Damage is dmgSkill times the parent Entity.scaleDamage, fixed in Start.
+/// Skill hitbox. Damage is dmgSkill times the parent Entity.scaleDamage, read on every enable.
 /// </summary>
 public class BossBuffaloSkill : MonoBehaviour
 {
     //buffalo data
     float dmgSkill;
 
-    private void Start()
+    private void OnEnable()
     {
 
         dmgSkill = transform.parent.GetComponent<BossBuffaloController>().data.dmgSkill * (transform.parent.GetComponent<Entity>().scaleDamage);

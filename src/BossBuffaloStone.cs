@@ -38,7 +38,6 @@ public class BossBuffaloStone : PoolObject
     {
         m_Transform = transform;
         m_Sprite    = GetComponent<SpriteRenderer>();
-        speedMove = speedMoveUp;
     }
 
     void OnEnable()
@@ -48,6 +47,8 @@ public class BossBuffaloStone : PoolObject
         // 2 means aim at the player's own position.
         curStone = 2;
         health = 3f;
+        stoneState = StoneState.Up;
+        speedMove = speedMoveUp;
 
         // Reads scaleDamge and throwPos, so both must be set before activation.
         dmgStone = data.dmgStone * scaleDamge;

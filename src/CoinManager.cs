@@ -20,6 +20,8 @@ public class CoinManager : PoolObject
         m_rb = GetComponent<Rigidbody>();
 
         m_sprite = GetComponent<SpriteRenderer>();
+        // A blink can leave the sprite hidden when the coin went back to the pool.
+        m_sprite.enabled = true;
 
         // The x impulse is an int in -3..2, because the upper bound is excluded, and y is in 5..7.
         int x = Random.Range(-3, 3);

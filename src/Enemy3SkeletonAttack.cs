@@ -3,7 +3,7 @@ using UnityEngine;
 public class Enemy3SkeletonAttack : EnemySkeletonAttack
 {
     private Enemy3SkeletonController control;
-    void Start()
+    void OnEnable()
     {
         control = transform.parent.GetComponent<Enemy3SkeletonController>();
         damage = control.data.damage * transform.parent.GetComponent<Entity>().scaleDamage;

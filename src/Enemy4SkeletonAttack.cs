@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class Enemy4SkeletonAttack : EnemySkeletonAttack
 {
-    void Start()
+    void OnEnable()
     {
         EnemySkeletonController control = transform.parent.GetComponent<EnemySkeletonController>();
         damage = control.data.damage * transform.parent.GetComponent<Entity>().scaleDamage;

@@ -436,9 +436,11 @@ public class GamePlayManager : MonoBehaviour
                     break;
             }
         }
-        // Indexed by countStar - 1, which throws when no mission is met; CheckCompleteLevel always
-        // passes, so a map with a win mission gets at least one star.
-        totalCoinReward += map.coinRewardStar[countStar - 1];
+        // Indexed by countStar - 1; a map where no mission is met earns no star reward.
+        if (countStar > 0)
+        {
+            totalCoinReward += map.coinRewardStar[countStar - 1];
+        }
     }
 
     private void UpdateReward()
@@ -450,12 +452,11 @@ public class GamePlayManager : MonoBehaviour
     private void UpdateMap()
     {
         // State 3 marks the map done; the next map is moved from state 2 to 1 only if it is still
-        // in state 2, so a map already opened is left as it is. Throws on the last map in the
-        // list.
+        // in state 2, so a map already opened is left as it is. The last map has no next map.
         listMaps.listMaps[curIndexMap].state = 3;
         listMaps.listMaps[curIndexMap].star = countStar;
 
-        if (listMaps.listMaps[curIndexMap + 1].state == 2)
+        if (curIndexMap + 1 < listMaps.listMaps.Count && listMaps.listMaps[curIndexMap + 1].state == 2)
         {
             listMaps.listMaps[curIndexMap + 1].state = 1;
         }

@@ -1,12 +1,11 @@
 using UnityEngine;
 
 /// <summary>
-/// Damage is read once in Start, so it uses the parent's scaleDamage as it stood on the first
-/// activation.
+/// Damage is read on every enable, so it follows the parent's scaleDamage of the current wave.
 /// </summary>
 public class MaokaiMAttack : EnemySkeletonAttack
 {
-    void Start()
+    void OnEnable()
     {
         MaokaiMController control = transform.parent.GetComponent<MaokaiMController>();
         damage = control.data.damage * transform.parent.GetComponent<Entity>().scaleDamage;

@@ -31,6 +31,7 @@ public class SelectMapPanel : MonoBehaviour
         listPanel[GamePlayManager.curPanelSelectMap].SetActive(false);
         GamePlayManager.curPanelSelectMap -= 1;
         listPanel[GamePlayManager.curPanelSelectMap].SetActive(true);
+        arrowNext.SetActive(true);
 
         if(GamePlayManager.curPanelSelectMap == 0)
         {
@@ -50,6 +51,7 @@ public class SelectMapPanel : MonoBehaviour
         listPanel[GamePlayManager.curPanelSelectMap].SetActive(false);
         GamePlayManager.curPanelSelectMap += 1;
         listPanel[GamePlayManager.curPanelSelectMap].SetActive(true);
+        arrowBack.SetActive(true);
 
         if(GamePlayManager.curPanelSelectMap == countPanel - 1)
         {

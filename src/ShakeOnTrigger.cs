@@ -14,9 +14,8 @@ public class ShakeOnTrigger
         _shakeInstance = EZCameraShake.CameraShaker.Instance.StartShake(2f, 15f, 2f);
         // Starts silent: the shake is created, then faded out instantly until the player enters.
         _shakeInstance.StartFadeOut(0);
-        // Once fully faded out after an exit, the instance is removed, so later entries fade in a
-        // deleted shake.
-        _shakeInstance.DeleteOnInactive = true;
+        // Kept while faded out, so every entry fades the same shake in again.
+        _shakeInstance.DeleteOnInactive = false;
 
     }
 

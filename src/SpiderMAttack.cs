@@ -1,11 +1,11 @@
 using UnityEngine;
 
 /// <summary>
-/// Damage is read once in Start, using the parent's scaleDamage from its first activation.
+/// Damage is read on every enable, using the parent's scaleDamage of the current wave.
 /// </summary>
 public class SpiderMAttack : EnemySkeletonAttack
 {
-    void Start()
+    void OnEnable()
     {
         EnemySkeletonController control = transform.parent.GetComponent<EnemySkeletonController>();
         damage = control.data.damage * transform.parent.GetComponent<Entity>().scaleDamage;

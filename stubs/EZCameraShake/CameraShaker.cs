@@ -32,14 +32,11 @@ namespace EZCameraShake
             if (time <= 0f) fade = target;
         }
 
-        /// <summary>Set when a fade-out ends; a shake that starts faded out is kept.</summary>
-        internal bool Done { get; private set; }
+        internal bool Done => DeleteOnInactive && IsFadedOut;
 
         internal Vector3 UpdateShake(float dt)
         {
-            float before = fade;
             fade = Mathf.MoveTowards(fade, fadeTarget, fadeSpeed * dt);
-            Done = DeleteOnInactive && before > 0f && IsFadedOut;
             tick += dt * roughness;
             float amount = magnitude * fade * ScaleMagnitude;
             return new Vector3(Noise(tick) * amount, Noise(tick + 100f) * amount, 0);

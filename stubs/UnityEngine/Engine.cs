@@ -155,7 +155,6 @@ namespace UnityEngine
 
         internal static void Deactivate(GameObject go)
         {
-            if (!go.active) return;
             foreach (Component c in go.components.ToArray())
                 if (c is MonoBehaviour m)
                 {
@@ -163,7 +162,7 @@ namespace UnityEngine
                     if (m.awoken && m.enabled) Send(m, "OnDisable");
                 }
             foreach (Transform child in go.transform.children.ToArray())
-                Deactivate(child.gameObject);
+                if (child.gameObject.active) Deactivate(child.gameObject);
         }
         #endregion
 

@@ -196,6 +196,21 @@ public class EnemyTests
     }
 
     [Fact]
+    public void PooledMaokaiHitsWithTheDamageOfItsNewWave()
+    {
+        Harness.StartMap(1);
+        GameObject maokai = Spawner.Spawn(Prefabs.maokaiMPrefab, 3);
+        Assert.True(WaitFor(() => Health < 300, 5));
+        float first = 300 - Health;
+        maokai.SetActive(false);
+        maokai.GetComponent<Entity>().scaleDamage = 2;
+        maokai.SetActive(true);
+        float before = Health;
+        Assert.True(WaitFor(() => Health < before, 5));
+        Assert.Equal(2 * first, before - Health, 3);
+    }
+
+    [Fact]
     public void MothersGetUpAfterASkillThenWalkAndTakeTheSword()
     {
         Harness.StartMap(1);
@@ -262,6 +277,23 @@ public class EnemyTests
         Assert.Equal(BuffaloState.Death, boss.bossState);
         Assert.Equal(20, GamePlayManager.instance.totalSoulReward);
         Assert.Equal(5, Engine.SceneObjects().Count(go => go.name == "Coin10(Clone)"));
+
+        var stone = Engine.SceneObjects().First(go => go.name == "Stone(Clone)").GetComponent<BossBuffaloStone>();
+        Assert.NotEqual(StoneState.Up, stone.stoneState);
+        stone.gameObject.SetActive(false);
+        stone.transform.position = Vector3.zero;
+        stone.gameObject.SetActive(true);
+        Harness.Wait(0.1f);
+        Assert.Equal(StoneState.Up, stone.stoneState);
+        Assert.Equal(0.6f, stone.transform.position.magnitude, 1);
+
+        Harness.Wait(5.5f);
+        Assert.False(boss.gameObject.activeSelf);
+        boss.gameObject.SetActive(true);
+        Assert.Equal("Enemy", boss.tag);
+        Assert.False(boss.isRage);
+        Assert.Null(Harness.Find("Rage"));
+        Assert.True(WaitFor(() => boss.bossState == BuffaloState.Move, 1));
     }
 
     [Fact]

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -76,5 +77,24 @@ public class MenuTests
         Assert.Equal("GamePlay", SceneManager.current);
         Assert.Equal(0, GamePlayManager.curIndexMap);
         Assert.Same(Prefabs.maps[0], GamePlayManager.curMap);
+    }
+
+    [Fact]
+    public void MiddlePageOfThreeShowsBothArrows()
+    {
+        Harness.Load("MainMenu");
+        Transform canvas = Harness.Find("Canvas").transform;
+        Transform selectMap = Enumerable.Range(0, canvas.childCount).Select(canvas.GetChild).First(t => t.name == "SelectMap");
+        GameObject[] pages = { selectMap.GetChild(0).gameObject, selectMap.GetChild(1).gameObject, Build.Obj("Page3", selectMap, ui: true, active: false) };
+        selectMap.GetComponent<SelectMapPanel>().Set("listPanel", pages);
+        Harness.Run("click MainMenu ClickPlayAdventure");
+        Harness.Wait(1.1f);
+
+        Harness.Run("click SelectMap ClickNext");
+        Assert.NotNull(Harness.Find("ArrowBack"));
+        Harness.Run("click SelectMap ClickNext");
+        Harness.Run("click SelectMap ClickBack");
+        Assert.NotNull(Harness.Find("Page2"));
+        Assert.NotNull(Harness.Find("ArrowNext"));
     }
 }

@@ -86,6 +86,12 @@ public class WaveTests
         Assert.Equal(10, gm.totalCoinReward);
         Assert.Contains("coin", AudioSource.played);
         Assert.Contains(Engine.SceneObjects(), go => go.GetComponent<Text>()?.text == "+10");
+
+        GameObject blinked = Alive<CoinManager>().First();
+        Harness.Wait(6.2f);
+        Assert.False(blinked.activeSelf);
+        blinked.SetActive(true);
+        Assert.True(blinked.GetComponent<SpriteRenderer>().enabled);
     }
 
     [Fact]
@@ -187,5 +193,29 @@ public class WaveTests
         Assert.Equal("Intro1", Harness.Find<Animator>("WingWin").stateName);
         Assert.Equal(coins + 20, GamePlayManager.instance.totalCoinReward);
         Assert.Equal(3, PlayerProfile.GetMaps().listMaps[1].state);
+    }
+
+    [Fact]
+    public void LastMapInTheListEndedWithNoMissionMetIsSavedDone()
+    {
+        MapDetail map = Prefabs.maps[0].GetComponent<MapDetail>();
+        List<MissionInGame> missions = map.listMissionInGame;
+        try
+        {
+            map.listMissionInGame = Enumerable.Repeat(new MissionInGame { id = 2, value = 1000 }, 3).ToList();
+            Harness.StartMap(0);
+            GamePlayManager.listMaps.listMaps.RemoveRange(1, GamePlayManager.listMaps.listMaps.Count - 1);
+            ClearMap();
+            KillAll();
+            int coins = GamePlayManager.instance.totalCoinReward;
+            Harness.Wait(3.7f);
+            Assert.Empty(Engine.errors);
+            Assert.Equal(coins, PlayerProfile.GetCoin());
+            Assert.Equal(3, PlayerProfile.GetMaps().listMaps.Single().state);
+        }
+        finally
+        {
+            map.listMissionInGame = missions;
+        }
     }
 }
