@@ -12,7 +12,7 @@ public class BossBuffaloAttack : MonoBehaviour
     void OnEnable()
     {
 
-        damage = transform.parent.GetComponent<BossBuffaloController>().data.dmgBase * (transform.parent.GetComponent<Entity>().scaleDamage);
+        damage = transform.parent.GetComponent<BossBuffaloController>().data.dmgBase * transform.parent.GetComponent<Entity>().scaleDamage;
 
     }
     private void OnTriggerEnter(Collider col)

@@ -434,7 +434,7 @@ public class BossBuffaloController : PoolObject
             script.throwPos = stoneThrowPos.position;
             script.scaleDamge = scaleDamage;
 
-            stone.gameObject.SetActive(true);
+            stone.SetActive(true);
         }
     }
 
@@ -455,7 +455,7 @@ public class BossBuffaloController : PoolObject
 
             xStartPos += distance2Stone * direction;
 
-            stone.gameObject.SetActive(true);
+            stone.SetActive(true);
             // Stones appear timeInit2Stone seconds apart.
             yield return new WaitForSeconds(timeInit2Stone);
         }

@@ -13,8 +13,7 @@ public class BossBuffaloDash : MonoBehaviour
     void Start()
     {
         control = transform.parent.GetComponent<BossBuffaloController>();
-        dmgDash = control.data.dmgDash;
-        dmgDash = control.data.dmgDash * (transform.parent.GetComponent<Entity>().scaleDamage);
+        dmgDash = control.data.dmgDash * transform.parent.GetComponent<Entity>().scaleDamage;
         timeStun = control.data.timeStun;
     }
     private void OnTriggerEnter(Collider col)

@@ -11,7 +11,7 @@ public class BossBuffaloSkill : MonoBehaviour
     private void OnEnable()
     {
 
-        dmgSkill = transform.parent.GetComponent<BossBuffaloController>().data.dmgSkill * (transform.parent.GetComponent<Entity>().scaleDamage);
+        dmgSkill = transform.parent.GetComponent<BossBuffaloController>().data.dmgSkill * transform.parent.GetComponent<Entity>().scaleDamage;
 
     }
 

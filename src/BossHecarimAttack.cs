@@ -12,7 +12,7 @@ public class BossHecarimAttack : MonoBehaviour
     void OnEnable()
     {
         BossHecarimController transParen = transform.parent.GetComponent<BossHecarimController>();
-        damage = transParen.data.dmgBase * (transform.parent.GetComponent<Entity>().scaleDamage);
+        damage = transParen.data.dmgBase * transform.parent.GetComponent<Entity>().scaleDamage;
     }
 
     private void OnTriggerEnter(Collider col)

@@ -112,7 +112,7 @@ public class Enemy5SkeletonController : EnemySkeletonController
         }
         else if(curAttack == 4)
         {
-            GameObject skill = PoolManager.instance.ReuseNotActive(fireSkill, new Vector2(PlayerController.instance.position.x, skillPos.transform.position.y), attackPos.rotation);
+            GameObject skill = PoolManager.instance.ReuseNotActive(fireSkill, new Vector2(PlayerController.instance.position.x, skillPos.position.y), attackPos.rotation);
             skill.GetComponent<Enemy5SkeletonSkill>().scaleDamage = scaleDamage;
             skill.SetActive(true);
             curAttack = 0;

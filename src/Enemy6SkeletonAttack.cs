@@ -45,7 +45,7 @@ public class Enemy6SkeletonAttack : PoolObject
         {
             // Pitch follows the velocity angle. For example, equal x and y speeds give 45 degrees,
             // and abs(x) keeps the sign independent of facing.
-            float angleZ = Mathf.Atan(m_Rigidbody.velocity.y / Mathf.Abs((m_Rigidbody.velocity.x))) / Mathf.Deg2Rad;
+            float angleZ = Mathf.Atan(m_Rigidbody.velocity.y / Mathf.Abs(m_Rigidbody.velocity.x)) / Mathf.Deg2Rad;
             m_Transform.localEulerAngles = new Vector3(0, yAngel, angleZ);
         }
     }

@@ -273,7 +273,7 @@ public class GamePlayManager : MonoBehaviour
             // Spawns at a random x across the wave area on the ground line.
             Vector3 posEnemy = new Vector2(Random.Range(curWave.minPosCam, curWave.maxPosCam), 0);
             GameObject ene = pool.ReuseNotActive(map.listEnemies[miniWave.idEnemy], posEnemy);
-            Entity entity = ene.GetComponent <Entity>();
+            Entity entity = ene.GetComponent<Entity>();
             // Scales are set while the pooled object is inactive, so its OnEnable sees them when
             // SetActive runs.
             entity.scaleArmor = miniWave.scaleArmor;
@@ -368,7 +368,7 @@ public class GamePlayManager : MonoBehaviour
                     if (CheckCompleteLevel())
                     {
                         uiManager.UpdateEachMission(mission, true, countStar);
-                        countStar++; ;
+                        countStar++;
                     }
                     else
                     {

@@ -76,17 +76,17 @@ public class ItemsManager : MonoBehaviour
         BaseItem baseItem = new BaseItem();
         baseItem.typeItem = 1;
         // Level is 1 to 5, since the int Range max is exclusive.
-        baseItem.level = UnityEngine.Random.Range(1, 6);
+        baseItem.level = Random.Range(1, 6);
         // The int base roll excludes maxDmg; each level above 1 adds valueUpgrade, e.g. level 3
         // adds 2 × valueUpgrade.
-        baseItem.damage = UnityEngine.Random.Range(dataSword.minDmg, dataSword.maxDmg) + (baseItem.level - 1) * dataSword.valueUpgrade;
+        baseItem.damage = Random.Range(dataSword.minDmg, dataSword.maxDmg) + (baseItem.level - 1) * dataSword.valueUpgrade;
         baseItem.valueUpgrade = dataSword.valueUpgrade;
-        int countOption = UnityEngine.Random.Range(dataSword.minOption, dataSword.maxOption + 1);
+        int countOption = Random.Range(dataSword.minOption, dataSword.maxOption + 1);
         for (int i = 0; i < countOption; i++)
         {
             // Options are drawn from ids 0 to 7 and may repeat within one item.
-            int idOption = UnityEngine.Random.Range(0, 8);
-            int valueOption = UnityEngine.Random.Range(dataSwordOption.optionConfigs[idOption].minValue, dataSwordOption.optionConfigs[idOption].maxValue + 1);
+            int idOption = Random.Range(0, 8);
+            int valueOption = Random.Range(dataSwordOption.optionConfigs[idOption].minValue, dataSwordOption.optionConfigs[idOption].maxValue + 1);
 
             valueOption += (baseItem.level - 1) * dataSwordOption.optionConfigs[idOption].valueUpgrade;
 
@@ -100,15 +100,15 @@ public class ItemsManager : MonoBehaviour
     {
         BaseItem baseItem = new BaseItem();
         baseItem.typeItem = 2;
-        baseItem.level = UnityEngine.Random.Range(1, 6);
-        baseItem.armor = UnityEngine.Random.Range(dataArmor.minArmor, dataArmor.maxArmor) + (baseItem.level - 1) * dataArmor.valueUpgrade;
+        baseItem.level = Random.Range(1, 6);
+        baseItem.armor = Random.Range(dataArmor.minArmor, dataArmor.maxArmor) + (baseItem.level - 1) * dataArmor.valueUpgrade;
         baseItem.valueUpgrade = dataArmor.valueUpgrade;
 
-        int countOption = UnityEngine.Random.Range(dataArmor.minOption, dataArmor.maxOption + 1);
+        int countOption = Random.Range(dataArmor.minOption, dataArmor.maxOption + 1);
         for (int i = 0; i < countOption; i++)
         {
-            int idOption = UnityEngine.Random.Range(0, 8);
-            int valueOption = UnityEngine.Random.Range(dataArmorOption.optionConfigs[idOption].minValue, dataArmorOption.optionConfigs[idOption].maxValue + 1);
+            int idOption = Random.Range(0, 8);
+            int valueOption = Random.Range(dataArmorOption.optionConfigs[idOption].minValue, dataArmorOption.optionConfigs[idOption].maxValue + 1);
 
             valueOption += (baseItem.level - 1) * dataArmorOption.optionConfigs[idOption].valueUpgrade;
             Option option = new Option(idOption, valueOption, dataArmorOption.optionConfigs[idOption].valueUpgrade);
@@ -121,16 +121,16 @@ public class ItemsManager : MonoBehaviour
     {
         BaseItem baseItem = new BaseItem();
         baseItem.typeItem = 3;
-        baseItem.level = UnityEngine.Random.Range(1, 6);
-        baseItem.perRateCrit = UnityEngine.Random.Range(dataRing.minPerRateCrit, dataRing.maxPerRateCrit) + (baseItem.level - 1) * dataRing.valueUpgrade;
+        baseItem.level = Random.Range(1, 6);
+        baseItem.perRateCrit = Random.Range(dataRing.minPerRateCrit, dataRing.maxPerRateCrit) + (baseItem.level - 1) * dataRing.valueUpgrade;
         baseItem.valueUpgrade = dataRing.valueUpgrade;
 
-        int countOption = UnityEngine.Random.Range(dataRing.minOption, dataRing.maxOption + 1);
+        int countOption = Random.Range(dataRing.minOption, dataRing.maxOption + 1);
         for (int i = 0; i < countOption; i++)
         {
             // Rings and pendants draw option ids 0 to 6 only.
             int idOption = Random.Range(0, 7);
-            int valueOption = UnityEngine.Random.Range(dataRingOption.optionConfigs[idOption].minValue, dataRingOption.optionConfigs[idOption].maxValue + 1);
+            int valueOption = Random.Range(dataRingOption.optionConfigs[idOption].minValue, dataRingOption.optionConfigs[idOption].maxValue + 1);
             valueOption += (baseItem.level - 1) * dataRingOption.optionConfigs[idOption].valueUpgrade;
 
             Option option = new Option(idOption, valueOption, dataRingOption.optionConfigs[idOption].valueUpgrade);
@@ -143,14 +143,14 @@ public class ItemsManager : MonoBehaviour
     {
         BaseItem baseItem = new BaseItem();
         baseItem.typeItem = 4;
-        baseItem.level = UnityEngine.Random.Range(1, 6);
-        baseItem.perIncHealth = UnityEngine.Random.Range(dataPendant.minPerIncHealth, dataPendant.maxPerIncHealth) + (baseItem.level - 1) * dataPendant.valueUpgrade;
+        baseItem.level = Random.Range(1, 6);
+        baseItem.perIncHealth = Random.Range(dataPendant.minPerIncHealth, dataPendant.maxPerIncHealth) + (baseItem.level - 1) * dataPendant.valueUpgrade;
         baseItem.valueUpgrade = dataPendant.valueUpgrade;
-        int countOption = UnityEngine.Random.Range(dataPendant.minOption, dataPendant.maxOption + 1);
+        int countOption = Random.Range(dataPendant.minOption, dataPendant.maxOption + 1);
         for (int i = 0; i < countOption; i++)
         {
             int idOption = Random.Range(0, 7);
-            int valueOption = UnityEngine.Random.Range(dataPendantOption.optionConfigs[idOption].minValue, dataPendantOption.optionConfigs[idOption].maxValue + 1);
+            int valueOption = Random.Range(dataPendantOption.optionConfigs[idOption].minValue, dataPendantOption.optionConfigs[idOption].maxValue + 1);
             valueOption += (baseItem.level - 1) * dataPendantOption.optionConfigs[idOption].valueUpgrade;
 
             Option option = new Option(idOption, valueOption, dataPendantOption.optionConfigs[idOption].valueUpgrade);

@@ -11,9 +11,7 @@ public class ListMap
 
         for (int i = 0; i < size; i++)
         {
-            var x = new Map(i, 2, 0);
-
-            listMaps.Add(x);
+            listMaps.Add(new Map(i, 2, 0));
         }
 
         // Only the first level starts in state 1 and the rest start in state 2, so size must be at

@@ -92,7 +92,6 @@ public class MaokaiMController : EnemySkeletonController
         entity.scaleHP = scaleHP;
         entity.scaleArmor = scaleArmor;
         entity.scaleDamage = scaleDamage;
-        entity.scaleSpeed = scaleSpeed;
         entity.scaleCoin = scaleCoin;
         entity.scaleSoul = scaleSoul;
         entity.isBorn = true;

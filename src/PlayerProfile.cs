@@ -9,14 +9,12 @@ public static class PlayerProfile
 
     public static int GetCoin()
     {
-        int x = Hash.De(PlayerPrefs.GetInt("system32"));
-        return x;
+        return Hash.De(PlayerPrefs.GetInt("system32"));
     }
 
     public static int GetGem()
     {
-        int x = Hash.De(PlayerPrefs.GetInt("iphone6s"));
-        return x;
+        return Hash.De(PlayerPrefs.GetInt("iphone6s"));
     }
 
     public static PlayerData GetDataPlayer()
@@ -26,10 +24,10 @@ public static class PlayerProfile
 
     public static ListMap GetMaps()
     {
-        string json = (PlayerPrefs.GetString("ListMap"));
+        string json = PlayerPrefs.GetString("ListMap");
         if (!json.Equals(string.Empty))
         {
-            return JsonUtility.FromJson<ListMap>(PlayerPrefs.GetString("ListMap"));
+            return JsonUtility.FromJson<ListMap>(json);
         }
         else
         {

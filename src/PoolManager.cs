@@ -73,7 +73,7 @@ public class PoolManager : MonoBehaviour
 
             for (int i = 0; i < poolSize; i++)
             {
-                ObjectInstance newObject = new ObjectInstance(Instantiate(prefab) as GameObject);
+                ObjectInstance newObject = new ObjectInstance(Instantiate(prefab));
                 poolDictionary[poolKey].Enqueue(newObject);
                 newObject.SetParent(poolHolder.transform);
             }

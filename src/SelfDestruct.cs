@@ -11,7 +11,7 @@ public class SelfDestruct : MonoBehaviour
     {
         if (selfdestruct_in != 0)
         {
-            Destroy(this.gameObject, selfdestruct_in);
+            Destroy(gameObject, selfdestruct_in);
         }
     }
 

@@ -17,7 +17,7 @@ public class ShakeByDistance : MonoBehaviour
     // Update is called once per frame
     void Update ()
     {
-        float distance = Vector3.Distance(Player.transform.position, this.transform.position);
+        float distance = Vector3.Distance(Player.transform.position, transform.position);
         // The scale is 1 at the player and fades linearly to 0 at Distance or beyond. For example,
         // a distance of 5 with Distance 10 gives 0.5.
         _shakeInstance.ScaleMagnitude = 1f - Mathf.Clamp01(distance / Distance);

@@ -193,7 +193,6 @@ public class SpiderMController : EnemySkeletonController
             entity.scaleHP = scaleHP;
             entity.scaleArmor = scaleArmor;
             entity.scaleDamage = scaleDamage;
-            entity.scaleSpeed = scaleSpeed;
             entity.scaleCoin = scaleCoin;
             entity.scaleSoul = scaleSoul;
 

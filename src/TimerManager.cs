@@ -19,7 +19,7 @@ public class TimerManager : MonoBehaviour
     /// </summary>
     void Update()
     {
-        if (isSlowMotion == true)
+        if (isSlowMotion)
         {
             Time.timeScale += (1f / slowdownLength) * Time.unscaledDeltaTime;
             Time.timeScale = Mathf.Clamp(Time.timeScale, 0f, 1f);

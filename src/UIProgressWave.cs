@@ -24,7 +24,7 @@ public class UIProgressWave : MonoBehaviour
 	void Update()
 	{
 		// The slider only moves after UpdateUITarget sets a target, and it stops once it arrives.
-		if (isUpdateUI == true)
+		if (isUpdateUI)
 		{
 			Vector3 targetPo = progressWave.localPosition;
 			targetPo.x = Mathf.MoveTowards(targetPo.x, xTarget, speed * Time.deltaTime);
