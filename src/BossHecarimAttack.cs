@@ -11,8 +11,8 @@ public class BossHecarimAttack : MonoBehaviour
     /// </summary>
     void OnEnable()
     {
-        BossHecarimController transParen = transform.parent.GetComponent<BossHecarimController>();
-        damage = transParen.data.dmgBase * transform.parent.GetComponent<Entity>().scaleDamage;
+        BossHecarimController control = transform.parent.GetComponent<BossHecarimController>();
+        damage = control.data.dmgBase * transform.parent.GetComponent<Entity>().scaleDamage;
     }
 
     private void OnTriggerEnter(Collider col)

@@ -343,7 +343,7 @@ public class GamePlayManager : MonoBehaviour
         // Met missions fill UI slots from 0 upward and failed ones from 2 downward, so met
         // missions are listed first.
         countStar = 0;
-        int state = 2;
+        int failedSlot = 2;
         for (int i = 0; i < 3; i++)
         {
             MissionInGame mission = map.listMissionInGame[i];
@@ -358,8 +358,8 @@ public class GamePlayManager : MonoBehaviour
                     }
                     else
                     {
-                        uiManager.UpdateEachMission(mission, false, state);
-                        state--;
+                        uiManager.UpdateEachMission(mission, false, failedSlot);
+                        failedSlot--;
                     }
                     break;
 
@@ -372,8 +372,8 @@ public class GamePlayManager : MonoBehaviour
                     }
                     else
                     {
-                        uiManager.UpdateEachMission(mission, false, state);
-                        state--;
+                        uiManager.UpdateEachMission(mission, false, failedSlot);
+                        failedSlot--;
                     }
                     break;
 
@@ -386,8 +386,8 @@ public class GamePlayManager : MonoBehaviour
                     }
                     else
                     {
-                        uiManager.UpdateEachMission(mission, false, state);
-                        state--;
+                        uiManager.UpdateEachMission(mission, false, failedSlot);
+                        failedSlot--;
                     }
                     break;
 
@@ -400,8 +400,8 @@ public class GamePlayManager : MonoBehaviour
                     }
                     else
                     {
-                        uiManager.UpdateEachMission(mission, false, state);
-                        state--;
+                        uiManager.UpdateEachMission(mission, false, failedSlot);
+                        failedSlot--;
                     }
                     break;
 
@@ -414,8 +414,8 @@ public class GamePlayManager : MonoBehaviour
                     }
                     else
                     {
-                        uiManager.UpdateEachMission(mission, false, state);
-                        state--;
+                        uiManager.UpdateEachMission(mission, false, failedSlot);
+                        failedSlot--;
                     }
                     break;
 
@@ -428,8 +428,8 @@ public class GamePlayManager : MonoBehaviour
                     }
                     else
                     {
-                        uiManager.UpdateEachMission(mission, false, state);
-                        state--;
+                        uiManager.UpdateEachMission(mission, false, failedSlot);
+                        failedSlot--;
                     }
                     break;
                 default:
@@ -683,8 +683,8 @@ public class GamePlayManager : MonoBehaviour
             }
         }
 
-        int countSS = 0;
-        int countSB = 0;
+        int countSpiderChild = 0;
+        int countMaokaiChild = 0;
 
         for (int i = 0; i < countEnemies.Length; i++)
         {
@@ -715,9 +715,9 @@ public class GamePlayManager : MonoBehaviour
 
                     //For create child Spider
                     case 6:
-                        if (countEnemies[i] > countSS)
+                        if (countEnemies[i] > countSpiderChild)
                         {
-                            countSS = countEnemies[i];
+                            countSpiderChild = countEnemies[i];
                         }
                         break;
 
@@ -725,28 +725,28 @@ public class GamePlayManager : MonoBehaviour
                     case 7:
                         // The spider child pool is shared and takes the largest need, e.g. two
                         // type-7 enemies need 16.
-                        if (countEnemies[i] * 8 > countSS)
+                        if (countEnemies[i] * 8 > countSpiderChild)
                         {
-                            countSS = countEnemies[i] * 8;
+                            countSpiderChild = countEnemies[i] * 8;
                         }
                         pool.CreatePoolSpiderSilk(countEnemies[i]);
                         break;
 
                     //For create child Maokai
                     case 8:
-                        countSB += countEnemies[i];
+                        countMaokaiChild += countEnemies[i];
                         break;
 
                     //For create child Bubble Maokai
                     case 9:
-                        countSB += countEnemies[i];
+                        countMaokaiChild += countEnemies[i];
                         break;
 
                     //For create child Bubble
                     case 12:
-                        if (12 > countSS)
+                        if (12 > countSpiderChild)
                         {
-                            countSS = 12;
+                            countSpiderChild = 12;
                         }
                         break;
 
@@ -757,15 +757,15 @@ public class GamePlayManager : MonoBehaviour
         }
 
         //Create child of Spider
-        if (countSS != 0)
+        if (countSpiderChild != 0)
         {
-            pool.CreatePoolSpiderChild(countSS);
+            pool.CreatePoolSpiderChild(countSpiderChild);
         }
 
         //Create child of Small Maokai
-        if (countSB != 0)
+        if (countMaokaiChild != 0)
         {
-            pool.CreatePoolMaokaiChild(countSB);
+            pool.CreatePoolMaokaiChild(countMaokaiChild);
         }
     }
 

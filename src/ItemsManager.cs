@@ -50,24 +50,24 @@ public class ItemsManager : MonoBehaviour
 
     private void Test()
     {
-        BaseItem sword = CreateSword();
-        sword.isSelect = true;
-        listSwords.AddSword(sword);
+        BaseItem item = CreateSword();
+        item.isSelect = true;
+        listSwords.AddSword(item);
         SaveSwords();
 
-        sword = CreateArmor();
-        sword.isSelect = true;
-        listArmors.AddArmor(sword);
+        item = CreateArmor();
+        item.isSelect = true;
+        listArmors.AddArmor(item);
         SaveArmors();
 
-        sword = CreateRing();
-        sword.isSelect = true;
-        listRings.AddRing(sword);
+        item = CreateRing();
+        item.isSelect = true;
+        listRings.AddRing(item);
         SaveRings();
 
-        sword = CreatePendant();
-        sword.isSelect = true;
-        listPendants.AddPendant(sword);
+        item = CreatePendant();
+        item.isSelect = true;
+        listPendants.AddPendant(item);
         SavePendants();
     }
 

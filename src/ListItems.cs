@@ -51,9 +51,9 @@ public class ListArmor
         listArmors = new List<BaseItem>();
     }
 
-    public void AddArmor(BaseItem sword)
+    public void AddArmor(BaseItem armor)
     {
-        listArmors.Add(sword);
+        listArmors.Add(armor);
     }
 
     /// <summary>
@@ -86,9 +86,9 @@ public class ListPendant
         listPendants = new List<BaseItem>();
     }
 
-    public void AddPendant(BaseItem sword)
+    public void AddPendant(BaseItem pendant)
     {
-        listPendants.Add(sword);
+        listPendants.Add(pendant);
     }
 
     /// <summary>
@@ -121,9 +121,9 @@ public class ListRing
         listRings = new List<BaseItem>();
     }
 
-    public void AddRing(BaseItem sword)
+    public void AddRing(BaseItem ring)
     {
-        listRings.Add(sword);
+        listRings.Add(ring);
     }
 
     /// <summary>
