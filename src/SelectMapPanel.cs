@@ -36,7 +36,6 @@ public class SelectMapPanel : MonoBehaviour
         if(GamePlayManager.curPanelSelectMap == 0)
         {
             arrowBack.SetActive(false);
-            arrowNext.SetActive(true);
 
             return;
         }
@@ -56,7 +55,6 @@ public class SelectMapPanel : MonoBehaviour
         if(GamePlayManager.curPanelSelectMap == countPanel - 1)
         {
             arrowNext.SetActive(false);
-            arrowBack.SetActive(true);
 
             return;
         }
